@@ -61,6 +61,9 @@ INSERT INTO [Action] VALUES ('a0000000-0000-0000-0000-000000000001', 'GetList', 
 INSERT INTO [Action] VALUES ('a0000000-0000-0000-0000-000000000002', 'GetList', 0, 'http://127.0.0.1:18080/beta/search',
   'utf-8', 'strana=1', '<Removing><Remove Start="&amp;sid=" StartType="from" End="&amp;" EndType="before"/></Removing>',
   NULL, '50000000-0000-0000-0000-000000000002');
+-- Alfa's site action: its archive of offers for the query's keyword
+INSERT INTO [Action] VALUES ('a0000000-0000-0000-0000-000000000003', 'GetAction', 0, 'http://127.0.0.1:18080/alfa/archiv',
+  'utf-8', '', '', NULL, '50000000-0000-0000-0000-000000000001');
 
 -- Search form: the keyword box (the quick-search control) on both tabs; region and full-time on the advanced tab.
 INSERT INTO Input_Controls_Types VALUES ('00000001-0000-0000-0000-000000000000', 'Keyword', 'txt');

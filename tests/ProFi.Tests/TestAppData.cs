@@ -29,17 +29,22 @@ namespace ProFi.Tests
             }
         }
 
-        /// <summary>The per-user "Professional Web Orchestra" folder, made once per test run.</summary>
+        /// <summary>The per-user "Professional Web Orchestra" folder shared by the tests, made once per test run.</summary>
         public static string Ensure()
         {
             if (s_sDir == null)
-            {
-                string sAppData = Path.Combine(Path.GetTempPath(), "profi-appdata-" + Guid.NewGuid().ToString("N"));
-                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", sAppData);
-                Run("bash", Path.Combine(RepoRoot, "003_ProFi/AppData/install.sh"));
-                s_sDir = Path.Combine(sAppData, "Professional Web Orchestra");
-            }
+                s_sDir = Install();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.GetDirectoryName(s_sDir));
             return s_sDir;
+        }
+
+        /// <summary>A new application data folder of its own, for a test that changes the sources.</summary>
+        public static string Install()
+        {
+            string sAppData = Path.Combine(Path.GetTempPath(), "profi-appdata-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", sAppData);
+            Run("bash", Path.Combine(RepoRoot, "003_ProFi/AppData/install.sh"));
+            return Path.Combine(sAppData, "Professional Web Orchestra");
         }
 
         public static void Run(string sFile, string sArgs)

@@ -61,7 +61,7 @@ namespace calvoDor.ProFi
             foreach (string[] strArrParam in this.m_arlSearchParameters)
             {
                 string sExprContext = strArrParam[0];
-                oStorage.FindRequestParameterInfo(sExprContext, this.m_sSiteID, ref str, ref strMethod, ref strEncoding, ref strGroupCode, ref strGroupSym);
+                oStorage.FindRequestParameterInfo(sExprContext, this.m_sSiteID, out str, out strMethod, out strEncoding, out strGroupCode, out strGroupSym);
                 string strExprTemplate = str;
                 string strConCatID = strArrParam[1];
                 string strParamValue = this.GetSynonym(this.m_sSiteID, strConCatID);

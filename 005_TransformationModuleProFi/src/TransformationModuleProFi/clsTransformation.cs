@@ -138,7 +138,7 @@ namespace calvoDor.ProFi.Transformation
             ArrayList actionTemplates = null;
             try
             {
-                actionTemplates = this.m_oStorage.GetActionTemplates(this.m_sSiteID, sActionName, ref list, ref arlMainXSLTFiles);
+                actionTemplates = this.m_oStorage.GetActionTemplates(this.m_sSiteID, sActionName, ref list, out arlMainXSLTFiles);
             }
             catch (Exception exception2)
             {
@@ -293,7 +293,7 @@ namespace calvoDor.ProFi.Transformation
             ArrayList actionTemplates = null;
             try
             {
-                actionTemplates = this.m_oStorage.GetActionTemplates(sSiteID, "GetList", ref list2, ref list3);
+                actionTemplates = this.m_oStorage.GetActionTemplates(sSiteID, "GetList", ref list2, out list3);
             }
             catch (Exception exception2)
             {

@@ -419,7 +419,7 @@ namespace calvoDor.ProFi.SearchEngine
 
             try
             {
-                if (oTransf.Execute(m_oQuery, "", "GetList", m_bDebugXSLT, ref aXMLList, ref aCategoryList))
+                if (oTransf.Execute(m_oQuery, "", "GetList", m_bDebugXSLT, out aXMLList, out aCategoryList))
                 {
                     if (m_bDebugXSLT)
                     {
@@ -587,7 +587,7 @@ namespace calvoDor.ProFi.SearchEngine
 
             try
             {
-                if (oTransf.Execute(m_oQuery, sSiteID, "GetAction", m_bDebugXSLT, ref aXMLList, ref aCategoryList))
+                if (oTransf.Execute(m_oQuery, "", "GetAction", m_bDebugXSLT, out aXMLList, out aCategoryList))
                 {
                     if (m_bDebugXSLT)
                     {

@@ -1,0 +1,17 @@
+<?xml version="1.0" encoding="utf-8"?>
+<!-- Alfa's result list (a table of rows "nabidka") into ProFi's results; version of 2024-06-01: spaces in the texts normalized -->
+<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
+  <xsl:output method="xml" encoding="utf-8" indent="yes"/>
+  <xsl:template match="/">
+    <ProFiData>
+      <Results>
+        <xsl:for-each select="//tr[@class='nabidka']">
+          <Result URL="{td[@class='pozice']/a/@href}" Name="{normalize-space(td[@class='pozice']/a)}"
+                  Company="{normalize-space(td[@class='firma'])}" Location="{td[@class='misto']}" Date="{td[@class='datum']}"
+                  Cena="{td[@class='plat']}" Detail="{td[@class='popis']}" Requirements="{td[@class='pozadavky']}"
+                  Bonus="{td[@class='bonus']}"/>
+        </xsl:for-each>
+      </Results>
+    </ProFiData>
+  </xsl:template>
+</xsl:stylesheet>
