@@ -5,6 +5,11 @@ using calvoDor.ProFi.Storage.DOM;
 namespace calvoDor.ProFi.Business
 {
 	/// <summary>
+	/// The query type: the root of the history tree that holds the query.
+	/// </summary>
+	public enum BusinessQueryType { Source = 0, Favorites = 1 }
+
+	/// <summary>
 	/// BusinessQuery object.
 	/// </summary>
 	public class clsBusinessQuery

@@ -9,6 +9,9 @@ using System.Collections;
 
 namespace calvoDor.ProFi.Client
 {
+    public delegate void delApplyFiltersClickedEventHandler(string sQueryID);
+    public delegate void delFilterEditingRequestedEventHandler(string sUserFilterID);
+
     public class ucApplyFilters : UserControl
     {
         protected clsQueryManager m_oQueryManager;
@@ -156,6 +159,9 @@ namespace calvoDor.ProFi.Client
 
         public void AdjustHeight()
         {
+            // only a changed height repaints: Mono paints a Refresh later, in a new Paint event
+            if (chklbFilters.Height == pnlApplyFilters.Height - 82)
+                return;
             chklbFilters.Height = pnlApplyFilters.Height - 82;
             this.Refresh();
         }
@@ -245,6 +251,7 @@ namespace calvoDor.ProFi.Client
             this.chklbFilters.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.chklbFilters.CheckOnClick = true;
             this.chklbFilters.FormattingEnabled = true;
+            this.chklbFilters.IntegralHeight = false;
             this.chklbFilters.Location = new Point(0, 60);
             this.chklbFilters.Name = "chklbFilters";
             this.chklbFilters.Size = new Size(300, 214);

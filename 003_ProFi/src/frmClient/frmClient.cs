@@ -948,6 +948,9 @@ namespace calvoDor.ProFi.Client
 
         private void tsmiAddTab_Click(object sender, EventArgs e)
         {
+            // an empty result tab of the query selected in the history
+            if (tvQueries.SelectedNode != null && tvQueries.SelectedNode.Tag != null)
+                CreateNewTab(tvQueries.SelectedNode.Tag.ToString(), tvQueries.SelectedNode.Text).Activate();
         }
 
         private TabbedDocument GetResultTabByQueryId(string sQueryID)

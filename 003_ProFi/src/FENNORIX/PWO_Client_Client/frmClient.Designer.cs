@@ -15,11 +15,11 @@ namespace calvoDor.ProFi.Client
             this.pnlMain = new System.Windows.Forms.Panel();
             this.dockContainer3 = new TD.SandDock.DockContainer();
             this.dwWebBrowser = new TD.SandDock.DockableWindow();
-            this.ucWebBrowser1 = new ProFi.PWO.Client.Components.ucWebBrowser();
+            this.ucWebBrowser1 = new calvoDor.ProFi.Client.ucWebBrowser();
             this.dockContainer1 = new TD.SandDock.DockContainer();
             this.dwDetail = new TD.SandDock.DockableWindow();
             this.pnlDetail = new System.Windows.Forms.Panel();
-            this.ucDetailPosition1 = new ProFi.PWO.Client.Components.ucDetailPosition();
+            this.ucDetailPosition1 = new calvoDor.ProFi.Client.ucDetailPosition();
             this.toolStripDetail = new System.Windows.Forms.ToolStrip();
             this.tsdLeft = new System.Windows.Forms.ToolStripButton();
             this.tsdRight = new System.Windows.Forms.ToolStripButton();
@@ -38,7 +38,7 @@ namespace calvoDor.ProFi.Client
             this.butSearchA = new System.Windows.Forms.Button();
             this.panelAdvanced = new System.Windows.Forms.Panel();
             this.dwFiltersToApply = new TD.SandDock.DockableWindow();
-            this.ucApplyFilters1 = new ProFi.PWO.Client.Components.ucApplyFilters();
+            this.ucApplyFilters1 = new calvoDor.ProFi.Client.ucApplyFilters();
             this.dwQueries = new TD.SandDock.DockableWindow();
             this.tvQueries = new calvoDor.ProFi.Client.clsGradientTreeView();
             this.tsQuery = new System.Windows.Forms.ToolStrip();

@@ -9,8 +9,6 @@ using TD.SandDock;
 using Microsoft.Win32;
 using calvoDor.ProFi.Storage;
 using calvoDor.ProFi.Business;
-using calvoDor.FIMonitor.FICommon;
-using calvoDor.FIMonitor.FIMonitorServices;
 
 namespace calvoDor.ProFi.Client
 {
@@ -34,7 +32,6 @@ namespace calvoDor.ProFi.Client
                 return m_aKeywordsToHighlight;
             }
         }
-        bool bShowBrowser;
         public bool ShowBrowser
         {
             get { return bShowBrowser; }
@@ -90,6 +87,18 @@ namespace calvoDor.ProFi.Client
 
             PWOLogin();
 
+            InitQueryManager();
+
+            sandDockManager1.ActiveTabbedDocumentChanged += new EventHandler(sandDockManager1_ActiveTabbedDocumentChanged);
+            m_oDocumentContainer = sandDockManager1.DocumentContainer;
+            ucApplyFilters1.ApplyFiltersClicked += new delApplyFiltersClickedEventHandler(ucApplyFilters1_ApplyFiltersClicked);
+            ucApplyFilters1.FilterEditingRequested += new delFilterEditingRequestedEventHandler(ucApplyFilters1_FilterEditingRequested);
+
+            Application.DoEvents();
+        }
+
+        private void InitQueryManager()
+        {
             m_oQueryManager = new clsQueryManager(m_sUID);
             m_oQueryManager.OnError += new delQueryManagerOnErrorEventHandler(m_oQueryManager_OnError);
             m_oQueryManager.OnRefresh += new delRefreshEventHandler(m_oQueryManager_OnRefresh);
@@ -98,13 +107,6 @@ namespace calvoDor.ProFi.Client
             
             m_oQueryManager.ProgressBuildingDataTable += new delProgressBuildingDataTableEventHandler(m_oQueryManager_ProgressBuildingDataTable);
             m_oQueryManager.EndBuildingDataTable += new delEndBuildingDataTableEventHandler(m_oQueryManager_EndBuildingDataTable);
-
-            sandDockManager1.ActiveTabbedDocumentChanged += new EventHandler(sandDockManager1_ActiveTabbedDocumentChanged);
-            m_oDocumentContainer = sandDockManager1.DocumentContainer;
-            ucApplyFilters1.ApplyFiltersClicked += new delApplyFiltersClickedEventHandler(ucApplyFilters1_ApplyFiltersClicked);
-            ucApplyFilters1.FilterEditingRequested += new delFilterEditingRequestedEventHandler(ucApplyFilters1_FilterEditingRequested);
-
-            Application.DoEvents();
         }
 
         #endregion
@@ -742,7 +744,7 @@ namespace calvoDor.ProFi.Client
                 string sIso88592 = "ISO-8859-2";
                 string sUrl = null;
 
-                sUrl = oSE.GetSiteProperty(oTvSourcesNode.Name.ToString(), ref sUtf8Content, ref sIso88592);
+                sUrl = oSE.GetSiteProperty(oTvSourcesNode.Name.ToString(), out sUtf8Content, out sIso88592);
                 System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
                 string postDataHeader = "Content-Type: application/x-www-form-urlencoded\n\r";
                 byte[] postData = encoding.GetBytes(sUtf8Content);

@@ -8,6 +8,8 @@ namespace calvoDor.ProFi
 
     #endregion // Using directives
 
+    public delegate void PageSavingRequestedEventHandler(string sQueryID, ArrayList arlFormInfo);
+
     public partial class frmSavePageInQueryResults : Form
     {
         #region Members

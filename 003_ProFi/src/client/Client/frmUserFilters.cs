@@ -8,6 +8,8 @@ using calvoDor.ProFi.Business;
 
 namespace calvoDor.ProFi.Client
 {
+	public delegate void delFiltersUpdatedEventHandler();
+
 	/// <summary>
 	/// Okno pro tvorbu filtrù pro dotazy.
 	/// </summary>

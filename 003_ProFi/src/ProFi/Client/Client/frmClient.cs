@@ -12,7 +12,6 @@ using System.Data;
 using System.Xml.XPath;
 using System.Drawing.Imaging;
 using System.Drawing;
-using ProFiLauncher;
 
 namespace calvoDor.ProFi.Client
 {
@@ -521,7 +520,7 @@ namespace calvoDor.ProFi.Client
 
             string sNewResultID = "";
 
-            m_oQueryManager.SavePageInResults(sQueryID, arlFormInfo, ref sNewResultID);
+            m_oQueryManager.SavePageInResults(sQueryID, arlFormInfo, out sNewResultID);
 
             OpenResultTab(sQueryID, true, false);
             FillQueryTree(sQueryID);

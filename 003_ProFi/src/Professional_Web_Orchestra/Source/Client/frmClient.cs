@@ -5,16 +5,13 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
 
-using Dassault.Winsight.BrowserUserControl;
 
 using calvoDor.ProFi.Business;
 using calvoDor.ProFi.Configuration;
 using calvoDor.ProFi.Storage;
 using calvoDor.ProFi.SearchEngine;
-using Asa.Style.Components;
 using System.Resources;
 using TD.SandDock;
-using ProFiLauncher;
 
 namespace calvoDor.ProFi.Client
 {
@@ -203,7 +200,7 @@ namespace calvoDor.ProFi.Client
             }
         }
 
-        private void DoSearch(bool bAdvanced, string sQueryID, clsBusinessUserFilter[] aFiltersToApply)
+        private void DoSearch(bool bAdvanced, string sQueryID, clsBusinessUserFilter[] aFiltersToApply, bool bAction = false)
         {
             String sCategory = "";
 
@@ -252,7 +249,10 @@ namespace calvoDor.ProFi.Client
                 Application.DoEvents();
                 try
                 {
-                    fProgress.ExecuteSearch(sTabTitle);
+                    if (bAction)
+                        fProgress.ExecuteAction(sTabTitle);
+                    else
+                        fProgress.ExecuteSearch(sTabTitle);
                 }
                 catch (Exception)
                 {
@@ -503,7 +503,7 @@ namespace calvoDor.ProFi.Client
                     SetTreeCheckedStatesFromBQuery(oBQuery);
                     SetControlsFromBQuery(oBQuery);
 
-                    DoSearch(tbcSearchCriteria.SelectedTab == tabAdvanced, sQueryID, ucApplyFilters1.GetSelectedFilters());
+                    DoSearch(tbcSearchCriteria.SelectedTab == tabAdvanced, sQueryID, ucApplyFilters1.GetSelectedFilters(), sender == tvqDoAction);
                 }
             }
         }
