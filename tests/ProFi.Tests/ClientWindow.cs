@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -96,8 +97,20 @@ namespace ProFi.Tests
             }
         }
 
+        /// <summary>The file that the next save dialog chooses.</summary>
+        public string FileToSave;
+
         private void AnswerMessageBoxes()
         {
+            foreach (Form oDialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToArray())
+            {
+                FileDialog oFileDialog = oDialog.GetType().GetField("owner", Private).GetValue(oDialog) as FileDialog;
+                if (oFileDialog == null || FileToSave == null)
+                    continue;
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(oFileDialog)).Text = FileToSave;
+                FileToSave = null;
+                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Private).Invoke(oFileDialog, new object[] { null, EventArgs.Empty });
+            }
             foreach (Form oBox in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
             {
                 Messages.Add((string)oBox.GetType().GetField("msgbox_text", Private).GetValue(oBox));
@@ -163,6 +176,38 @@ namespace ProFi.Tests
         }
 
         public const string Keyword = "00000001-0000-0000-0000-000000000000";
+
+        /// <summary>The history tree's node of a query.</summary>
+        public TreeNode QueryNode(string sQueryID)
+        {
+            return History.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).SingleOrDefault(n => (string)n.Tag == sQueryID);
+        }
+
+        public void SelectQuery(string sQueryID)
+        {
+            History.SelectedNode = QueryNode(sQueryID);
+            Pump();
+        }
+
+        /// <summary>A licensed edition, which only a test's own call sets (nothing grants it).</summary>
+        public void License()
+        {
+            Set("m_VersionStatus", "Professional");
+        }
+
+        /// <summary>Selects the rows of the current grid whose name is one of the given.</summary>
+        public void SelectRows(params string[] aNames)
+        {
+            Grid.ClearSelection();
+            foreach (DataGridViewRow oRow in Grid.Rows)
+                oRow.Selected = aNames.Contains((string)oRow.Cells["RES_NAME"].Value);
+            Pump();
+        }
+
+        public string[] Names
+        {
+            get { return Grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["RES_NAME"].Value).OrderBy(s => s, StringComparer.Ordinal).ToArray(); }
+        }
 
         public void Dispose()
         {

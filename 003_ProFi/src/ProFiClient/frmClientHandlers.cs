@@ -112,7 +112,7 @@ namespace calvoDor.ProFi.Client
         {
             if (m_bClosingApplication)
                 return;
-            tvqRefresh_Click(sender, e);
+            tvqRefresh_Click(tvqDoAction, e);
         }
 
         private void tsComboBoxResults_SelectedIndexChanged(object sender, EventArgs e)

@@ -435,7 +435,8 @@ namespace calvoDor.ProFi.Client
                     {
                         string sResultID = selected_row.Cells[0].Value.ToString();
                         m_oQueryManager.PutInFavorites(sResultID, oBQFav.ID);
-                        dgv.Rows.Remove(selected_row);
+                        // the bound row goes: Mono's grid removes the wrong one of a sorted view
+                        ((System.Data.DataRowView)selected_row.DataBoundItem).Row.Delete();
                     }
                 }
                 catch (Exception oError)
@@ -461,7 +462,8 @@ namespace calvoDor.ProFi.Client
                     {
                         string sResultID = selected_row.Cells[0].Value.ToString();
                         m_oQueryManager.DeleteResult(sResultID);
-                        dgv.Rows.Remove(selected_row);
+                        // the bound row goes: Mono's grid removes the wrong one of a sorted view
+                        ((System.Data.DataRowView)selected_row.DataBoundItem).Row.Delete();
                     }
 
                     FillQueryTree("");
