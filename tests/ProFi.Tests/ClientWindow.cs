@@ -29,9 +29,14 @@ namespace ProFi.Tests
         private DialogResult m_eAnswer = DialogResult.OK;
         private readonly System.Windows.Forms.Timer m_oAnswering = new System.Windows.Forms.Timer { Interval = 50 };
 
-        public ClientWindow()
+        public ClientWindow() : this(TestAppData.Ensure())
         {
-            TestAppData.Ensure();
+        }
+
+        /// <param name="sAppData">the "Professional Web Orchestra" folder, one of its own for a test that changes what the next start reads</param>
+        public ClientWindow(string sAppData)
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", System.IO.Path.GetDirectoryName(sAppData));
             UID = Register(Login, "heslo");
             clsLocalConfiguration oLocal = new clsLocalConfiguration();
             oLocal.DefaultUser = Login;
@@ -100,8 +105,22 @@ namespace ProFi.Tests
         /// <summary>The file that the next save dialog chooses.</summary>
         public string FileToSave;
 
+        private readonly Dictionary<Type, Delegate> m_oWhenShown = new Dictionary<Type, Delegate>();
+
+        /// <summary>Handles the next window of a type that opens (a modal dialog, say).</summary>
+        public void WhenShown<T>(Action<T> oHandler) where T : Form
+        {
+            m_oWhenShown[typeof(T)] = oHandler;
+        }
+
         private void AnswerMessageBoxes()
         {
+            foreach (Form oForm in Application.OpenForms.Cast<Form>().Where(f => m_oWhenShown.ContainsKey(f.GetType()) && f.Visible).ToArray())
+            {
+                Delegate oHandler = m_oWhenShown[oForm.GetType()];
+                m_oWhenShown.Remove(oForm.GetType());
+                oHandler.DynamicInvoke(oForm);
+            }
             foreach (Form oDialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToArray())
             {
                 FileDialog oFileDialog = oDialog.GetType().GetField("owner", Private).GetValue(oDialog) as FileDialog;
