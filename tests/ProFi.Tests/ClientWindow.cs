@@ -185,13 +185,19 @@ namespace ProFi.Tests
         /// <summary>A simple search of the checked category's sites, from the form's Hledej button; returns the query's ID.</summary>
         public string Search(string sKeyword)
         {
+            StartSearch(sKeyword);
+            FinishSearch();
+            return CurrentTab.Tag.ToString();
+        }
+
+        /// <summary>Starts a simple search; till the window's messages are pumped, it waits at its first site.</summary>
+        public void StartSearch(string sKeyword)
+        {
             if (!Category.Checked)
                 Category.Checked = true;
             Pump();
             SimplePanel.Controls[Keyword].Text = sKeyword;
-            Click("butSearch_Click");
-            FinishSearch();
-            return CurrentTab.Tag.ToString();
+            typeof(frmClient).GetMethod("butSearch_Click", Private).Invoke(Form, new object[] { null, EventArgs.Empty });
         }
 
         public const string Keyword = "00000001-0000-0000-0000-000000000000";

@@ -83,11 +83,8 @@ namespace ProFi.Tests
         {
             using (ClientWindow oClient = new ClientWindow())
             {
-                oClient.Category.Checked = true;
-                ClientWindow.Pump();
-                oClient.SimplePanel.Controls[ClientWindow.Keyword].Text = "programátor";
                 // the search thread waits for the window at its first site: Storno comes before the second
-                typeof(frmClient).GetMethod("butSearch_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oClient.Form, new object[] { null, EventArgs.Empty });
+                oClient.StartSearch("programátor");
                 frmSearchProgress fProgress = Application.OpenForms.OfType<frmSearchProgress>().Single();
                 typeof(frmSearchProgress).GetMethod("btnCancel_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fProgress, new object[] { null, EventArgs.Empty });
                 oClient.FinishSearch();

@@ -207,11 +207,8 @@ namespace ProFi.Tests
         {
             using (ClientWindow oClient = new ClientWindow())
             {
-                oClient.Category.Checked = true;
-                ClientWindow.Pump();
-                oClient.SimplePanel.Controls[ClientWindow.Keyword].Text = "programátor";
                 // the search waits for the window: it runs while the list is asked for
-                typeof(frmClient).GetMethod("butSearch_Click", Private).Invoke(oClient.Form, new object[] { null, EventArgs.Empty });
+                oClient.StartSearch("programátor");
                 typeof(frmClient).GetMethod("tsmiListOfForms_Click", Private).Invoke(oClient.Form, new object[] { null, EventArgs.Empty });
                 Assert.Contains("Vyhledávání", oClient.Messages.Single());
 
