@@ -37,17 +37,31 @@ namespace System.Data.OleDb
 
         public OleDbTransaction BeginTransaction(IsolationLevel eLevel)
         {
-            return new OleDbTransaction(Inner.BeginTransaction(eLevel));
+            return new OleDbTransaction(Inner, Inner.BeginTransaction(eLevel));
         }
     }
 
     public class OleDbTransaction
     {
+        private readonly SqliteConnection m_oConnection;
         internal readonly SqliteTransaction Inner;
 
-        internal OleDbTransaction(SqliteTransaction oInner) { Inner = oInner; }
+        internal OleDbTransaction(SqliteConnection oConnection, SqliteTransaction oInner)
+        {
+            m_oConnection = oConnection;
+            Inner = oInner;
+        }
 
-        public void Commit() { Inner.Commit(); }
+        public void Commit()
+        {
+            Inner.Commit();
+            // as in a Jet file, what is committed stands in the database file itself (a copy of it is whole)
+            using (SqliteCommand oCmd = m_oConnection.CreateCommand())
+            {
+                oCmd.CommandText = "PRAGMA wal_checkpoint(PASSIVE)";
+                oCmd.ExecuteNonQuery();
+            }
+        }
 
         public void Rollback() { Inner.Rollback(); }
     }

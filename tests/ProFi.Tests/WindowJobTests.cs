@@ -233,7 +233,11 @@ namespace ProFi.Tests
                 string sExport = Path.Combine(Path.GetTempPath(), "export-" + Guid.NewGuid().ToString("N") + ".mdb");
                 oClient.FileToSave = sExport;
                 oClient.Click("tsmiExportDatabase_Click");
-                Assert.True(new FileInfo(sExport).Length > 0);
+                // the copy holds the history: another installation reads it
+                string sOther = TestAppData.Install();
+                File.Copy(sExport, Path.Combine(sOther, "StorageProFi.mdb"), true);
+                Assert.Equal(sQueryID, new clsQueryManager(oClient.UID).GetQueries().Single().ID);
+                TestAppData.Ensure();
 
                 oClient.Answer(DialogResult.Yes, () => oClient.Click("tsmiDBClear_Click"));
                 Assert.Empty(oClient.Get<clsQueryManager>("m_oQueryManager").GetQueries());
