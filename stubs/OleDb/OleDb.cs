@@ -28,7 +28,8 @@ namespace System.Data.OleDb
             Inner.Open();
             using (SqliteCommand oCmd = Inner.CreateCommand())
             {
-                oCmd.CommandText = "PRAGMA busy_timeout=10000";
+                // as in a Jet file, what is committed stands in the database file itself (a copy of it is whole)
+                oCmd.CommandText = "PRAGMA busy_timeout=10000; PRAGMA wal_autocheckpoint=1";
                 oCmd.ExecuteNonQuery();
             }
         }
@@ -37,31 +38,17 @@ namespace System.Data.OleDb
 
         public OleDbTransaction BeginTransaction(IsolationLevel eLevel)
         {
-            return new OleDbTransaction(Inner, Inner.BeginTransaction(eLevel));
+            return new OleDbTransaction(Inner.BeginTransaction(eLevel));
         }
     }
 
     public class OleDbTransaction
     {
-        private readonly SqliteConnection m_oConnection;
         internal readonly SqliteTransaction Inner;
 
-        internal OleDbTransaction(SqliteConnection oConnection, SqliteTransaction oInner)
-        {
-            m_oConnection = oConnection;
-            Inner = oInner;
-        }
+        internal OleDbTransaction(SqliteTransaction oInner) { Inner = oInner; }
 
-        public void Commit()
-        {
-            Inner.Commit();
-            // as in a Jet file, what is committed stands in the database file itself (a copy of it is whole)
-            using (SqliteCommand oCmd = m_oConnection.CreateCommand())
-            {
-                oCmd.CommandText = "PRAGMA wal_checkpoint(PASSIVE)";
-                oCmd.ExecuteNonQuery();
-            }
-        }
+        public void Commit() { Inner.Commit(); }
 
         public void Rollback() { Inner.Rollback(); }
     }
