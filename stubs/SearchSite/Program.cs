@@ -4,7 +4,8 @@
 // offers; Beta answers POST /beta/search (kw=&kraj=&uvazek=) with blocks of offers. The rows are computed
 // from the request over offers.tsv: every word of the keyword in the offer's text, the region by the
 // catalog id (Alfa) or by the site's own code (Beta), full-time offers only when the check box is "_Checked".
-// GET /update/... serves the files of the folder update/ beside the program.
+// GET /update/... serves the files of the folder update/ beside the program; GET / links the two sites
+// (the home page of the client's browser).
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -70,7 +71,10 @@ namespace SearchSite
                 p.Add(HttpUtility.ParseQueryString(new StreamReader(oContext.Request.InputStream, Encoding.UTF8).ReadToEnd(), Encoding.UTF8));
             Console.WriteLine("{0} {1} {2}", oContext.Request.HttpMethod, sPath, string.Join("&", p.AllKeys.Select(k => k + "=" + p[k])));
 
-            if (sPath == "/alfa/search" || sPath == "/alfa/archiv")
+            if (sPath == "/")
+                Send(oContext, "text/html; charset=utf-8", Encoding.UTF8.GetBytes("<html><body><h1>Weby</h1>" +
+                    "<a href=\"/alfa/search\">Alfa</a> <a href=\"/beta/search\">Beta</a></body></html>"));
+            else if (sPath == "/alfa/search" || sPath == "/alfa/archiv")
                 Send(oContext, "text/html; charset=utf-8", Encoding.UTF8.GetBytes(AlfaPage(Find("alfa", p["q"], p["region"], p["fulltime"], sPath == "/alfa/archiv"))));
             else if (sPath == "/beta/search")
                 Send(oContext, "text/html; charset=utf-8", Encoding.UTF8.GetBytes(BetaPage(Find("beta", p["kw"], p["kraj"], p["uvazek"], false))));
