@@ -55,6 +55,12 @@ namespace ProFi.Tests
             return oInfo.UID;
         }
 
+        /// <summary>A private field of any form or control.</summary>
+        public static T Field<T>(object oOwner, string sField)
+        {
+            return (T)oOwner.GetType().GetField(sField, Private).GetValue(oOwner);
+        }
+
         public T Get<T>(string sField)
         {
             return (T)typeof(frmClient).GetField(sField, Private).GetValue(Form);

@@ -16,18 +16,13 @@ namespace ProFi.Tests
             new clsLocalConfiguration().DefaultUserPassword = "";
         }
 
-        private static T Get<T>(frmLogin fLogin, string sField)
-        {
-            return (T)typeof(frmLogin).GetField(sField, Private).GetValue(fLogin);
-        }
-
         private static frmLogin SignIn(string sLogin, string sPassword, bool bRemember)
         {
             frmLogin fLogin = new frmLogin();
             fLogin.Show();
-            Get<TextBox>(fLogin, "tbUID").Text = sLogin;
-            Get<TextBox>(fLogin, "tbPassword").Text = sPassword;
-            Get<CheckBox>(fLogin, "chbRemember").Checked = bRemember;
+            ClientWindow.Field<TextBox>(fLogin, "tbUID").Text = sLogin;
+            ClientWindow.Field<TextBox>(fLogin, "tbPassword").Text = sPassword;
+            ClientWindow.Field<CheckBox>(fLogin, "chbRemember").Checked = bRemember;
             typeof(frmLogin).GetMethod("butLogin_Click", Private).Invoke(fLogin, new object[] { null, EventArgs.Empty });
             return fLogin;
         }
@@ -39,10 +34,10 @@ namespace ProFi.Tests
             frmLogin fRegister = new frmLogin();
             fRegister.Show();
             typeof(frmLogin).GetMethod("butRegister_Click", Private).Invoke(fRegister, new object[] { null, EventArgs.Empty });
-            Get<TextBox>(fRegister, "tbRUID").Text = sLogin;
-            Get<TextBox>(fRegister, "tbRPWD").Text = "tajne";
-            Get<TextBox>(fRegister, "tbRFName").Text = "Eva";
-            Get<TextBox>(fRegister, "tbRLName").Text = "Dvořáková";
+            ClientWindow.Field<TextBox>(fRegister, "tbRUID").Text = sLogin;
+            ClientWindow.Field<TextBox>(fRegister, "tbRPWD").Text = "tajne";
+            ClientWindow.Field<TextBox>(fRegister, "tbRFName").Text = "Eva";
+            ClientWindow.Field<TextBox>(fRegister, "tbRLName").Text = "Dvořáková";
             typeof(frmLogin).GetMethod("butRRegister_Click", Private).Invoke(fRegister, new object[] { null, EventArgs.Empty });
             Assert.Equal(DialogResult.OK, fRegister.DialogResult);
             Guid.Parse(fRegister.UID);
@@ -61,13 +56,13 @@ namespace ProFi.Tests
 
             frmLogin fWrong = SignIn(sLogin, "spatne", false);
             Assert.Equal("", fWrong.UID);
-            Assert.Equal("Přihlášení se nezdařilo!", Get<Label>(fWrong, "lError").Text);
+            Assert.Equal("Přihlášení se nezdařilo!", ClientWindow.Field<Label>(fWrong, "lError").Text);
             Assert.Equal("Přihlášení uživatele " + sLogin + " se nezdařilo: neznámé jméno nebo chybné heslo.",
-                Get<ErrorProvider>(fWrong, "eLogin").GetError(Get<TextBox>(fWrong, "tbUID")));
+                ClientWindow.Field<ErrorProvider>(fWrong, "eLogin").GetError(ClientWindow.Field<TextBox>(fWrong, "tbUID")));
 
             frmLogin fEmpty = SignIn("", "spravne", false);
             Assert.Equal("", fEmpty.UID);
-            Assert.Equal("Zadejte uživatelské jméno a heslo.", Get<ErrorProvider>(fEmpty, "eLogin").GetError(Get<TextBox>(fEmpty, "tbUID")));
+            Assert.Equal("Zadejte uživatelské jméno a heslo.", ClientWindow.Field<ErrorProvider>(fEmpty, "eLogin").GetError(ClientWindow.Field<TextBox>(fEmpty, "tbUID")));
             fWrong.Dispose();
             fEmpty.Dispose();
         }
@@ -89,7 +84,7 @@ namespace ProFi.Tests
             frmLogin fThird = new frmLogin();
             fThird.Show();
             Assert.Equal("", fThird.UID);
-            Assert.Equal(sLogin, Get<TextBox>(fThird, "tbUID").Text);
+            Assert.Equal(sLogin, ClientWindow.Field<TextBox>(fThird, "tbUID").Text);
             fThird.Dispose();
         }
     }

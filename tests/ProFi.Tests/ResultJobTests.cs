@@ -29,11 +29,6 @@ namespace ProFi.Tests
             return new clsDOMResult(new clsStorage().Database, sResultID).Hit;
         }
 
-        private static T Field<T>(object oOwner, string sField)
-        {
-            return (T)oOwner.GetType().GetField(sField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oOwner);
-        }
-
         [Fact]
         public void OpeningAResultCountsItsHit()
         {
@@ -64,14 +59,14 @@ namespace ProFi.Tests
                 ucDetailPosition oDetail = oClient.Get<ucDetailPosition>("ucDetailPosition1");
 
                 Assert.True(oDetail.Visible);
-                Assert.Equal("Programátor Java", Field<Label>(oDetail, "lName").Text);
-                Assert.Equal("Bankovní systémy a.s.", Field<Label>(oDetail, "lCompany").Text);
-                Assert.Equal("Brno", Field<Label>(oDetail, "lLocation").Text);
-                Assert.Contains("Backend platebních systémů.", Field<RichTextBox>(oDetail, "rtbDetail").Text);
+                Assert.Equal("Programátor Java", ClientWindow.Field<Label>(oDetail, "lName").Text);
+                Assert.Equal("Bankovní systémy a.s.", ClientWindow.Field<Label>(oDetail, "lCompany").Text);
+                Assert.Equal("Brno", ClientWindow.Field<Label>(oDetail, "lLocation").Text);
+                Assert.Contains("Backend platebních systémů.", ClientWindow.Field<RichTextBox>(oDetail, "rtbDetail").Text);
                 ucWebBrowser oBrowser = oClient.Get<ucWebBrowser>("ucWebBrowser1");
-                Assert.Equal("http://127.0.0.1:18080/alfa/nabidka/2", Field<ToolStripLabel>(oBrowser, "m_oAddress").Text);
+                Assert.Equal("http://127.0.0.1:18080/alfa/nabidka/2", ClientWindow.Field<ToolStripLabel>(oBrowser, "m_oAddress").Text);
 
-                Field<TextBox>(oDetail, "tbNotes").Text = "zavolat v pondělí";
+                ClientWindow.Field<TextBox>(oDetail, "tbNotes").Text = "zavolat v pondělí";
                 typeof(ucDetailPosition).GetMethod("btnSaveNote_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oDetail, new object[] { null, null });
                 Assert.Equal("zavolat v pondělí", new clsDOMResult(new clsStorage().Database, oDetail.PositionID).Note);
 
@@ -79,7 +74,7 @@ namespace ProFi.Tests
                 int iRow = oClient.Grid.SelectedRows[0].Index;
                 oClient.Click("tsdRight_Click");
                 Assert.Equal(iRow + 1, oClient.Grid.SelectedRows.Cast<DataGridViewRow>().Single().Index);
-                Assert.Equal(oClient.Grid.Rows[iRow + 1].Cells["RES_NAME"].Value, Field<Label>(oDetail, "lName").Text);
+                Assert.Equal(oClient.Grid.Rows[iRow + 1].Cells["RES_NAME"].Value, ClientWindow.Field<Label>(oDetail, "lName").Text);
             }
         }
 
@@ -208,7 +203,7 @@ namespace ProFi.Tests
                 fSave.SitesInCategory = oQuery.Sites;
                 fSave.GetReady();
                 fSave.Show();
-                Field<TextBox>(fSave, "txtVariantField0").Text = "Ruční firma";
+                ClientWindow.Field<TextBox>(fSave, "txtVariantField0").Text = "Ruční firma";
 
                 typeof(frmSavePageInQueryResults).GetMethod("btnSave_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fSave, new object[] { null, null });
                 ClientWindow.Pump();

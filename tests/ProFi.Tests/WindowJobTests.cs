@@ -24,11 +24,6 @@ namespace ProFi.Tests
         {
         }
 
-        private static T Field<T>(object oOwner, string sField)
-        {
-            return (T)oOwner.GetType().GetField(sField, Private).GetValue(oOwner);
-        }
-
         private static void Click(object oOwner, string sHandler)
         {
             oOwner.GetType().GetMethod(sHandler, Private).Invoke(oOwner, new object[] { null, EventArgs.Empty });
@@ -39,8 +34,8 @@ namespace ProFi.Tests
         {
             oClient.WhenShown<frmLogin>(f =>
             {
-                Field<TextBox>(f, "tbUID").Text = sLogin;
-                Field<TextBox>(f, "tbPassword").Text = "heslo";
+                ClientWindow.Field<TextBox>(f, "tbUID").Text = sLogin;
+                ClientWindow.Field<TextBox>(f, "tbPassword").Text = "heslo";
                 Click(f, "butLogin_Click");
             });
         }
@@ -76,17 +71,17 @@ namespace ProFi.Tests
                 oClient.Click("tsmiFilteringResults_Click");
                 frmUserFilters fFilters = Application.OpenForms.OfType<frmUserFilters>().Single();
                 Click(fFilters, "btnCreateNewUserFilter_Click");
-                Field<TextBox>(fFilters, "txtNewUserFilterName").Text = "bez Javy";
+                ClientWindow.Field<TextBox>(fFilters, "txtNewUserFilterName").Text = "bez Javy";
                 Click(fFilters, "btnConfirmCreation_Click");
                 CheckedListBox chklbFilters = (CheckedListBox)oClient.Get<UserControl>("ucApplyFilters1").Controls[0].Controls["chklbFilters"];
                 Assert.Equal(new[] { "bez Javy" }, chklbFilters.Items.Cast<clsBusinessUserFilter>().Select(f => f.Name));
 
                 Click(fFilters, "btnRenameFilter_Click");
-                Field<TextBox>(fFilters, "txtNewUserFilterName").Text = "žádná Java";
+                ClientWindow.Field<TextBox>(fFilters, "txtNewUserFilterName").Text = "žádná Java";
                 Click(fFilters, "btnConfirmCreation_Click");
-                Field<System.Data.DataTable>(fFilters, "m_oDataTableOfWords").Rows.Add("Java");
-                Field<ComboBox>(fFilters, "cboItemsToBeLeft").SelectedIndex = 2;
-                Field<ComboBox>(fFilters, "cboHideOrDelete").SelectedIndex = 1;
+                ClientWindow.Field<System.Data.DataTable>(fFilters, "m_oDataTableOfWords").Rows.Add("Java");
+                ClientWindow.Field<ComboBox>(fFilters, "cboItemsToBeLeft").SelectedIndex = 2;
+                ClientWindow.Field<ComboBox>(fFilters, "cboHideOrDelete").SelectedIndex = 1;
                 // closing keeps the changes
                 Click(fFilters, "btnCancel_Click");
 
@@ -117,7 +112,7 @@ namespace ProFi.Tests
                 oWeb.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
                 typeof(frmImportResultsFromBrowser).GetField("m_aPage", Private).SetValue(fImport,
                     oWeb.UploadData("http://127.0.0.1:18080/beta/search", Encoding.ASCII.GetBytes("kw=program%C3%A1tor")));
-                ComboBox cboSite = Field<ComboBox>(fImport, "cboSite");
+                ComboBox cboSite = ClientWindow.Field<ComboBox>(fImport, "cboSite");
                 cboSite.SelectedItem = cboSite.Items.Cast<TreeNode>().Single(n => n.Text == "Beta");
 
                 Click(fImport, "btnImport_Click");
@@ -146,7 +141,7 @@ namespace ProFi.Tests
 
                 Assert.True(oClient.Get<DockableWindow>("dwWebBrowser").IsOpen);
                 Assert.Equal("https://cs.wiktionary.org/wiki/program%c3%a1tor",
-                    Field<ToolStripLabel>(oClient.Get<ucWebBrowser>("ucWebBrowser1"), "m_oAddress").Text);
+                    ClientWindow.Field<ToolStripLabel>(oClient.Get<ucWebBrowser>("ucWebBrowser1"), "m_oAddress").Text);
             }
         }
 

@@ -134,6 +134,7 @@ namespace calvoDor.ProFi.Client
                 TabbedDocument oTD = (TabbedDocument)sandDockManager1.DocumentContainer.Controls[0];
                 m_oQueryManager.StopRunThumbanil(oTD.Tag.ToString());
                 oTD.Close();
+                Application.DoEvents();
             }
         }
 

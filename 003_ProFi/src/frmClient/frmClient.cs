@@ -831,13 +831,7 @@ namespace calvoDor.ProFi.Client
         {
             try
             {
-                while (sandDockManager1.DocumentContainer != null)
-                {
-                    TabbedDocument oTD = (TabbedDocument)sandDockManager1.DocumentContainer.Controls[0];
-                    m_oQueryManager.StopRunThumbanil(oTD.Tag.ToString());
-                    oTD.Close();
-                    Application.DoEvents();
-                }
+                CloseResultTabs();
 
                 foreach (DockControl oDC in sandDockManager1.GetDockControls())
                 {
