@@ -65,15 +65,17 @@ INSERT INTO [Action] VALUES ('a0000000-0000-0000-0000-000000000002', 'GetList', 
 INSERT INTO [Action] VALUES ('a0000000-0000-0000-0000-000000000003', 'GetAction', 0, 'http://127.0.0.1:18080/alfa/archiv',
   'utf-8', '', '', NULL, '50000000-0000-0000-0000-000000000001');
 
--- Search form: the keyword box (the quick-search control) on both tabs; region and full-time on the advanced tab.
+-- Search form: the keyword box on both tabs (the simple one is the quick-search control, the advanced one a type
+-- of its own, as the controls are named by their type); region and full-time on the advanced tab.
 INSERT INTO Input_Controls_Types VALUES ('00000001-0000-0000-0000-000000000000', 'Keyword', 'txt');
+INSERT INTO Input_Controls_Types VALUES ('00000004-0000-0000-0000-000000000000', 'AdvancedKeyword', 'txt');
 INSERT INTO Input_Controls_Types VALUES ('00000002-0000-0000-0000-000000000000', 'Region', 'cbo');
 INSERT INTO Input_Controls_Types VALUES ('00000003-0000-0000-0000-000000000000', 'FullTime', 'chk');
 
 INSERT INTO Input_Controls VALUES ('1c000000-0000-0000-0000-000000000001', 'c0000000-0000-0000-0000-000000000001',
   '00000001-0000-0000-0000-000000000000', 'Klíčové slovo', 0, 1);
 INSERT INTO Input_Controls VALUES ('1c000000-0000-0000-0000-000000000002', 'c0000000-0000-0000-0000-000000000001',
-  '00000001-0000-0000-0000-000000000000', 'Klíčové slovo', 0, 2);
+  '00000004-0000-0000-0000-000000000000', 'Klíčové slovo', 0, 2);
 INSERT INTO Input_Controls VALUES ('1c000000-0000-0000-0000-000000000003', 'c0000000-0000-0000-0000-000000000001',
   '00000002-0000-0000-0000-000000000000', 'Kraj', 1, 2);
 INSERT INTO Input_Controls VALUES ('1c000000-0000-0000-0000-000000000004', 'c0000000-0000-0000-0000-000000000001',

@@ -206,7 +206,7 @@ namespace ProFi.Tests
             typeof(frmClient).GetMethod("butSearch_Click", Private).Invoke(Form, new object[] { null, EventArgs.Empty });
         }
 
-        public const string Keyword = "00000001-0000-0000-0000-000000000000";
+        public const string Keyword = "00000001-0000-0000-0000-000000000000", AdvancedKeyword = "00000004-0000-0000-0000-000000000000";
 
         /// <summary>The history tree's node of a query.</summary>
         public TreeNode QueryNode(string sQueryID)

@@ -36,11 +36,12 @@ namespace ProFi.Tests
                 Assert.True(oClient.Category.Nodes.Cast<TreeNode>().All(n => n.Checked));
                 Assert.True(oClient.Get<Button>("butSearch").Enabled);
                 Control[] aSimple = oClient.SimplePanel.Controls.Cast<Control>().ToArray();
-                Assert.Contains(aSimple, c => c is Label && c.Text == "Klíčové slovo");
+                Label lblKeyword = (Label)aSimple.Single(c => c is Label && c.Text == "Klíčové slovo");
+                Assert.True(lblKeyword.Height >= lblKeyword.PreferredHeight, "the title's text fits its label");
                 Assert.IsType<TextBox>(oClient.SimplePanel.Controls[ClientWindow.Keyword]);
 
                 Panel pnlAdvanced = oClient.AdvancedPanel;
-                Assert.IsType<TextBox>(pnlAdvanced.Controls[ClientWindow.Keyword]);
+                Assert.IsType<TextBox>(pnlAdvanced.Controls[ClientWindow.AdvancedKeyword]);
                 ComboBox cboRegion = (ComboBox)pnlAdvanced.Controls["00000002-0000-0000-0000-000000000000"];
                 Assert.Equal(new[] { "", "Brno", "Ostrava", "Praha" }, cboRegion.Items.Cast<calvoDor.ProFi.Storage.clsStorageItem>().Select(i => i.Name));
                 Assert.Equal("Jen plný úvazek", ((CheckBox)pnlAdvanced.Controls["00000003-0000-0000-0000-000000000000"]).Text);

@@ -157,6 +157,7 @@ namespace ProFi.Tests
             using (ClientWindow oClient = new ClientWindow())
             {
                 oClient.Search("programátor");
+                Assert.Equal(100, oClient.Get<ToolStripTextBox>("tstxtSearchInResults").Bounds.Width);
                 oClient.Get<ToolStripTextBox>("tstxtSearchInResults").Text = "brno";
                 ClientWindow.Pump();
 

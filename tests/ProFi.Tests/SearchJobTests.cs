@@ -7,6 +7,7 @@ using calvoDor.ProFi;
 using calvoDor.ProFi.Business;
 using calvoDor.ProFi.Client;
 using calvoDor.ProFi.Storage;
+using TD.SandDock;
 using Xunit;
 
 namespace ProFi.Tests
@@ -45,7 +46,7 @@ namespace ProFi.Tests
                 oClient.Category.Checked = true;
                 ClientWindow.Pump();
                 oClient.Get<TabControl>("tbcSearchCriteria").SelectedIndex = 1;
-                oClient.AdvancedPanel.Controls[ClientWindow.Keyword].Text = "programátor";
+                oClient.AdvancedPanel.Controls[ClientWindow.AdvancedKeyword].Text = "programátor";
                 ComboBox cboRegion = (ComboBox)oClient.AdvancedPanel.Controls[Region];
                 cboRegion.SelectedItem = cboRegion.Items.Cast<clsStorageItem>().Single(i => i.Name == "Praha");
                 ((CheckBox)oClient.AdvancedPanel.Controls[FullTime]).Checked = true;
@@ -53,6 +54,16 @@ namespace ProFi.Tests
                 oClient.Click("butSearchA_Click");
                 oClient.FinishSearch();
 
+                Assert.Equal(new[] { "Programátor C#", "Programátor mobilních aplikací" }, oClient.Names);
+                TabbedDocument oAdvanced = oClient.CurrentTab;
+
+                // back from another tab, the advanced form holds the query's keyword, and a re-run keeps it
+                oClient.Search("analytik");
+                oAdvanced.Activate();
+                ClientWindow.Pump();
+                Assert.Equal("programátor", oClient.AdvancedPanel.Controls[ClientWindow.AdvancedKeyword].Text);
+                oClient.Click("tsbRRefresh_Click");
+                oClient.FinishSearch();
                 Assert.Equal(new[] { "Programátor C#", "Programátor mobilních aplikací" }, oClient.Names);
             }
         }
@@ -124,7 +135,10 @@ namespace ProFi.Tests
             using (ClientWindow oClient = new ClientWindow())
             {
                 oClient.Get<ToolStripComboBox>("tscboQSCategory").SelectedIndex = 0;
+                Assert.Equal(100, oClient.Get<ToolStripTextBox>("tstxtQSKeyword").Bounds.Width);
                 oClient.Get<ToolStripTextBox>("tstxtQSKeyword").Text = "analytik";
+                // the advanced form shows: the quick search still searches the simple one with its word
+                oClient.Get<TabControl>("tbcSearchCriteria").SelectedIndex = 1;
                 oClient.Click("tsbtnQSSearch_Click");
                 oClient.FinishSearch();
 

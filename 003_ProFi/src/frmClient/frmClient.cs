@@ -70,7 +70,7 @@ namespace calvoDor.ProFi.Client
                         oPanel.Controls.Add(oLbl);
                         oLbl.Location = new Point(PADDING, iTop);
                         oLbl.Width = oPanel.Width - 2 * PADDING;
-                        oLbl.Height = 13;
+                        oLbl.AutoSize = true;
                         iTop += oLbl.Height + PADDING;
                     }
 					

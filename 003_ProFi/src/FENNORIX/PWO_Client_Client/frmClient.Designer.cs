@@ -633,6 +633,7 @@ namespace calvoDor.ProFi.Client
             this.tslblSearchInResults.Size = new System.Drawing.Size(109, 22);
             this.tslblSearchInResults.Text = "Hledat ve výsledcích:";
             this.tstxtSearchInResults.Enabled = false;
+            this.tstxtSearchInResults.TextBox.MinimumSize = new System.Drawing.Size(100, 0);
             this.tstxtSearchInResults.Name = "tstxtSearchInResults";
             this.tstxtSearchInResults.Size = new System.Drawing.Size(100, 25);
             this.tstxtSearchInResults.TextChanged += new System.EventHandler(this.tstxtSearchInResults_TextChanged);
@@ -684,6 +685,7 @@ namespace calvoDor.ProFi.Client
             this.tslblQSCategory.Size = new System.Drawing.Size(129, 22);
             this.tslblQSCategory.Text = "Hledané slovo nebo fráze";
             
+            this.tstxtQSKeyword.TextBox.MinimumSize = new System.Drawing.Size(100, 0);
             this.tstxtQSKeyword.Name = "tstxtQSKeyword";
             this.tstxtQSKeyword.Size = new System.Drawing.Size(100, 25);
   

@@ -830,6 +830,7 @@ namespace calvoDor.ProFi.Client
             {
                 oCategory.Checked = true;
                 Application.DoEvents();
+                tbcSearchCriteria.SelectedTab = tabSimple;
                 panelSimple.Select();
                 panelSimple.Controls["00000001-0000-0000-0000-000000000000"].Text = tstxtQSKeyword.Text;
                 SimpleSearch(ucApplyFilters1.GetSelectedFilters());
