@@ -29,6 +29,12 @@ namespace ProFi.Tests
             return new clsDOMResult(new clsStorage().Database, sResultID).Hit;
         }
 
+        /// <summary>Types a note for the result shown in the detail pane, which saves it when it moves on.</summary>
+        private static void TypeNote(ClientWindow oClient)
+        {
+            ClientWindow.Field<TextBox>(oClient.Get<ucDetailPosition>("ucDetailPosition1"), "tbNotes").Text = "poznámka";
+        }
+
         [Fact]
         public void OpeningAResultCountsItsHit()
         {
@@ -85,8 +91,10 @@ namespace ProFi.Tests
             {
                 string sQueryID = oClient.Search("programátor");
                 oClient.SelectRows("Programátor Java", "Junior programátor");
+                TypeNote(oClient);
 
                 oClient.Click("tsbRFav_Click");
+                oClient.SelectRows("Programátor C#");
 
                 Assert.Equal(4, oClient.Grid.Rows.Count);
                 TreeNode oFavourites = oClient.History.Nodes[1].Nodes.Cast<TreeNode>().Single();
@@ -119,9 +127,12 @@ namespace ProFi.Tests
         {
             using (ClientWindow oClient = new ClientWindow())
             {
-                oClient.Search("programátor");
+                string sQueryID = oClient.Search("programátor");
                 oClient.SelectRows("Programátor Java", "Junior programátor");
+                TypeNote(oClient);
                 oClient.Click("tsbtnHideSelectedResults_Click");
+                oClient.SelectRows("Programátor C#");
+                oClient.Call("OpenQueryFromQueryTree", oClient.QueryNode(sQueryID), true);
                 Assert.Equal(4, oClient.Grid.Rows.Count);
 
                 oClient.SelectRows("Programátor C#");
@@ -173,6 +184,7 @@ namespace ProFi.Tests
             using (ClientWindow oClient = new ClientWindow())
             {
                 oClient.Search("analytik");
+                Assert.True(oClient.Get<ToolStripMenuItem>("tsmiExportCSV").Enabled && oClient.Get<ToolStripButton>("tsbtnExportCSV").Enabled);
                 string sFile = Path.Combine(Path.GetTempPath(), "export-" + System.Guid.NewGuid().ToString("N") + ".csv");
                 oClient.FileToSave = sFile;
 
@@ -224,7 +236,10 @@ namespace ProFi.Tests
             {
                 oClient.Search("analytik");
                 DataGridViewRow oRow = oClient.Grid.Rows[0];
-                Assert.True(oClient.Grid.Columns.Contains("RES_THUMBNAIL"));
+                // a blank picture till the thumbnail comes, and the grid scrolls to it
+                Assert.IsType<DataGridViewImageColumn>(oClient.Grid.Columns["RES_THUMBNAIL"]);
+                oClient.Grid.FirstDisplayedScrollingColumnIndex = oClient.Grid.Columns["RES_THUMBNAIL"].Index;
+                oClient.Call("dgvResult_Scroll", oClient.Grid, new ScrollEventArgs(ScrollEventType.SmallIncrement, 1, ScrollOrientation.HorizontalScroll));
 
                 oClient.Click("tvrThumbnail_Click");
 

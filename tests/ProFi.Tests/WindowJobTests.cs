@@ -140,8 +140,9 @@ namespace ProFi.Tests
                 oClient.Call("btnSynonyms_Click", btnSynonyms, EventArgs.Empty);
 
                 Assert.True(oClient.Get<DockableWindow>("dwWebBrowser").IsOpen);
-                Assert.Equal("https://cs.wiktionary.org/wiki/program%c3%a1tor",
-                    ClientWindow.Field<ToolStripLabel>(oClient.Get<ucWebBrowser>("ucWebBrowser1"), "m_oAddress").Text);
+                ToolStripLabel oAddress = ClientWindow.Field<ToolStripLabel>(oClient.Get<ucWebBrowser>("ucWebBrowser1"), "m_oAddress");
+                Assert.Equal("https://cs.wiktionary.org/wiki/program%c3%a1tor", oAddress.Text);
+                Assert.NotNull(oAddress.Owner);
             }
         }
 

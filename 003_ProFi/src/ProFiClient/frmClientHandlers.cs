@@ -192,6 +192,19 @@ namespace calvoDor.ProFi.Client
         }
 
         /// <summary>
+        /// Shows a result without a thumbnail with its column's blank picture (the column's NullValue), which
+        /// Mono's grid puts in neither for DBNull nor through the cell's style.
+        /// </summary>
+        private void dgvResult_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.Value is DBNull && e.DesiredType == typeof(Image))
+            {
+                e.Value = (sender as DataGridView).Columns[e.ColumnIndex].DefaultCellStyle.NullValue;
+                e.FormattingApplied = true;
+            }
+        }
+
+        /// <summary>
         /// Keeps a thumbnail of the page that the browser has shown for a result.
         /// </summary>
         private void SaveThumbanil(int iRow, DataGridView dgv)

@@ -43,7 +43,7 @@ namespace calvoDor.ProFi.Client
             {
                 if (m_oData != null)
                 {
-                    if (tbNotes.Text.Length > 0) 
+                    if (tbNotes.Text.Length > 0 && m_oData.Load())
                     {
                         m_oData.Note = tbNotes.Text;
                         ((clsDOMObject)m_oData).Save();

@@ -22,7 +22,8 @@ namespace calvoDor.ProFi.Client
 
         public ucWebBrowser()
         {
-            ToolStrip oToolStrip = new ToolStrip(m_oButtonSavePage, m_oButtonImport, m_oAddress);
+            ToolStrip oToolStrip = new ToolStrip();
+            oToolStrip.Items.AddRange(new ToolStripItem[] { m_oButtonSavePage, m_oButtonImport, m_oAddress });
             m_oButtonSavePage.Click += delegate
             {
                 if (RequestedSavePageInQueryResults != null)

@@ -449,7 +449,7 @@ namespace calvoDor.ProFi.Business
             {
                 dc = new DataColumn("RES_THUMBNAIL");
                 dc.Caption = "Náhled";
-                dc.DataType = typeof(System.Drawing.Image);
+                dc.DataType = typeof(System.Drawing.Bitmap);
                 dc.AllowDBNull = true;
                 oDT.Columns.Add(dc);
             }

@@ -47,6 +47,7 @@ namespace calvoDor.ProFi.Client
                 if (oDGV.Columns[i].Name == "RES_THUMBNAIL")
                 {
                     oDGV.Columns[i].DefaultCellStyle.NullValue = new Bitmap(170, 170);
+                    oDGV.Columns[i].Width = 170;
                     oDGV.Columns[i].MinimumWidth = 170;
                 }
 
@@ -79,6 +80,7 @@ namespace calvoDor.ProFi.Client
             oDGV.Refresh();
             oDGV.Visible = true;
             oTD.Activate();
+            SetExportEnabledState();
         }
         private void InitDGV(DataGridView oDGV)
         {
@@ -162,6 +164,7 @@ namespace calvoDor.ProFi.Client
             oDGV.DragEnter += new DragEventHandler(oDGV_DragEnter);
             oDGV.DragDrop += new DragEventHandler(oDGV_DragDrop);
             oDGV.Sorted += new EventHandler(oDGV_Sorted);
+            oDGV.CellFormatting += new DataGridViewCellFormattingEventHandler(dgvResult_CellFormatting);
 
 
         }
@@ -175,6 +178,7 @@ namespace calvoDor.ProFi.Client
         {
 
             if (m_bClosingApplication) return;
+            SetExportEnabledState();
             try
             {
                
