@@ -116,6 +116,14 @@ namespace TD.SandDock
         }
 
         internal abstract void SetOpen(bool bOpen);
+
+        /// <summary>A new text repaints the window's caption or tab.</summary>
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (Parent != null)
+                Parent.PerformLayout();
+        }
     }
 
     public class DockableWindow : DockControl
@@ -164,13 +172,6 @@ namespace TD.SandDock
                 Manager.OpenDocument(this);
             else
                 Manager.CloseDocument(this);
-        }
-
-        protected override void OnTextChanged(EventArgs e)
-        {
-            base.OnTextChanged(e);
-            if (Parent != null)
-                Parent.PerformLayout();
         }
     }
 

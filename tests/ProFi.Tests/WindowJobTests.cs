@@ -79,7 +79,13 @@ namespace ProFi.Tests
                 Click(fFilters, "btnRenameFilter_Click");
                 ClientWindow.Field<TextBox>(fFilters, "txtNewUserFilterName").Text = "žádná Java";
                 Click(fFilters, "btnConfirmCreation_Click");
+                // a word entered, the empty row Mono's grid commits when a user passes through, and a word still in the editor
                 ClientWindow.Field<System.Data.DataTable>(fFilters, "m_oDataTableOfWords").Rows.Add("Java");
+                ClientWindow.Field<System.Data.DataTable>(fFilters, "m_oDataTableOfWords").Rows.Add("");
+                DataGridView dgvWords = ClientWindow.Field<DataGridView>(fFilters, "dgvUserFilterWords");
+                dgvWords.CurrentCell = dgvWords.Rows[dgvWords.NewRowIndex].Cells[0];
+                dgvWords.BeginEdit(true);
+                dgvWords.EditingControl.Text = "Praha";
                 ClientWindow.Field<ComboBox>(fFilters, "cboItemsToBeLeft").SelectedIndex = 2;
                 ClientWindow.Field<ComboBox>(fFilters, "cboHideOrDelete").SelectedIndex = 1;
                 // closing keeps the changes
@@ -88,7 +94,7 @@ namespace ProFi.Tests
                 clsQueryManager oQM = oClient.Get<clsQueryManager>("m_oQueryManager");
                 clsBusinessUserFilter oFilter = oQM.GetUserFilters().Single();
                 Assert.Equal(("žádná Java", "n", true), (oFilter.Name, oFilter.ItemsToKeep, oFilter.DeleteResults));
-                Assert.Equal("Java", oQM.GetDataTableWithUserFilterWords(oFilter.ID).Rows.Cast<System.Data.DataRow>().Single()[0]);
+                Assert.Equal(new[] { "Java", "Praha" }, oQM.GetDataTableWithUserFilterWords(oFilter.ID).Rows.Cast<System.Data.DataRow>().Select(r => r[0]));
                 Assert.Equal("žádná Java", chklbFilters.Items.Cast<clsBusinessUserFilter>().Single().Name);
 
                 // opened again from the filter list, for the filter to delete
@@ -159,6 +165,8 @@ namespace ProFi.Tests
                 });
                 oClient.Click("mnuMAbout_Click");
                 Assert.Equal("Edice: Free", sEdition);
+                // the version the project sets, without the commit the SDK would append
+                Assert.Equal("1.0.0", typeof(frmAbout).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion);
             }
         }
 

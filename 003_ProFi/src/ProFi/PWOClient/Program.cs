@@ -14,6 +14,8 @@ namespace calvoDor.ProFi.Client
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new frmClient());
+            // The program ends with its window, also when a search thread waits for a window closed meanwhile.
+            Environment.Exit(0);
         }
     }
 }

@@ -625,11 +625,15 @@ namespace calvoDor.ProFi.Client
 
             m_oQueryManager.DeleteAllFilterWords(oBUF.ID);
 
-            foreach (DataRow oRow in m_oDataTableOfWords.Rows)
+            // Slova se čtou z tabulky, jak ji uživatel vidí, i se slovem rozepsaným v editoru; prázdné řádky se neukládají.
+            foreach (DataGridViewRow oRow in dgvUserFilterWords.Rows)
             {
+                string sWord = Convert.ToString(oRow.Cells[0].EditedFormattedValue);
+                if (sWord == "")
+                    continue;
                 clsBusinessUserFilterWord oBFW = m_oQueryManager.CreateNewBusinessUserFilterWord();
                 oBFW.FilterID = oBUF.ID;
-                oBFW.Name = oRow.ItemArray[0].ToString();
+                oBFW.Name = sWord;
                 oBFW.Create();
             }
 
