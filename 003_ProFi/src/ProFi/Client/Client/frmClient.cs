@@ -231,7 +231,6 @@ namespace calvoDor.ProFi.Client
 
                 
                 tsbtnFilterOnSelection.Enabled = dgvResult.SelectedRows.Count > 0;
-                tsbtnExportCSV.Enabled = (dgvResult.Rows.Count > 0);
 
 
                 tsbtnHideSelectedResults.Enabled = dgvResult.SelectedRows.Count > 0;
