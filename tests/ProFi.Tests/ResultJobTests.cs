@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Data;
@@ -234,6 +235,8 @@ namespace ProFi.Tests
         {
             using (ClientWindow oClient = new ClientWindow())
             {
+                // without the browser pane the grid is wide enough to paint the picture column as the tab loads
+                oClient.Call("tsmiDisplayDock_Click", oClient.Get<ToolStripMenuItem>("tsmiDisplay").DropDownItems["tsmiDisplay_dwWebBrowser"], EventArgs.Empty);
                 oClient.Search("analytik");
                 DataGridViewRow oRow = oClient.Grid.Rows[0];
                 // a blank picture till the thumbnail comes, and the grid scrolls to it

@@ -193,13 +193,13 @@ namespace calvoDor.ProFi.Client
 
         /// <summary>
         /// Shows a result without a thumbnail with its column's blank picture (the column's NullValue), which
-        /// Mono's grid puts in neither for DBNull nor through the cell's style.
+        /// Mono's grid puts in neither for DBNull nor through the cell's style; till the column has its picture, none.
         /// </summary>
         private void dgvResult_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
             if (e.Value is DBNull && e.DesiredType == typeof(Image))
             {
-                e.Value = (sender as DataGridView).Columns[e.ColumnIndex].DefaultCellStyle.NullValue;
+                e.Value = (sender as DataGridView).Columns[e.ColumnIndex].DefaultCellStyle.NullValue as Image;
                 e.FormattingApplied = true;
             }
         }
