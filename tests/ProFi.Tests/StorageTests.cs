@@ -81,6 +81,33 @@ namespace ProFi.Tests
             Assert.Equal(oQuery.ID, oListed.ID);
             Assert.Equal(2, oListed.NumberOfResults);
             Assert.Equal(TestAppData.CategoryID, oListed.CatID);
+            // the query keeps its own name and its time of day, the category's name goes to the category
+            Assert.Equal(oQuery.Name, oListed.Name);
+            Assert.Equal("Nabídky práce", oListed.Category[1]);
+            Assert.Equal(oQuery.Created.ToString("s"), oListed.Created.ToString("s"));
+        }
+
+        [Fact]
+        public void ResultCollectionLoadsTheRowsOfItsKeyAndCondition()
+        {
+            clsDOMQuery oFirst = NewQuery(), oSecond = NewQuery();
+            m_oStorage.SaveData(oFirst, TestAppData.AlfaID, Results("u1", "první", "a", "u2", "druhý", "b"), oFirst.ID, "tsmiCompareURL");
+            m_oStorage.SaveData(oSecond, TestAppData.AlfaID, Results("u3", "třetí", "c", "u4", "čtvrtý", "d"), oSecond.ID, "tsmiCompareURL");
+            Func<clsDOMObjectCollection, string[]> Names = c => c.GetAllObjects().Cast<clsDOMObject>().Select(o => o.Name).OrderBy(n => n, StringComparer.Ordinal).ToArray();
+
+            clsDOMResultCollection oResults = new clsDOMResultCollection(m_oStorage.Database, oFirst.ID);
+            Assert.Equal(new[] { "druhý", "první" }, Names(oResults));
+            // another query's results, as many as the first's
+            oResults.Load(oSecond.ID, "");
+            Assert.Equal(new[] { "třetí", "čtvrtý" }, Names(oResults));
+            oResults.Load(oSecond.ID, "RES_NAME = 'třetí'");
+            Assert.Equal(new[] { "třetí" }, Names(oResults));
+
+            clsDOMCategoryCollection oCategories = new clsDOMCategoryCollection(m_oStorage.Database);
+            Assert.True(oCategories.LoadCategories("", "CAT_NAME = 'Nabídky práce'"));
+            Assert.Equal(new[] { TestAppData.CategoryID }, oCategories.Identities.Cast<string>());
+            oCategories.LoadCategories("", "CAT_NAME = 'Auta'");
+            Assert.Empty(oCategories.Identities);
         }
 
         [Fact]

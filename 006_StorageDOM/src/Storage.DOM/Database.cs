@@ -58,6 +58,10 @@ namespace calvoDor.ProFi.Storage
 			{
 				oResult = oReader[0];
 			}
+			if(oReader != null)
+			{
+				oReader.Close();
+			}
 
 			return oResult;
 		}

@@ -193,7 +193,7 @@ namespace calvoDor.ProFi.Storage.DOM
 
 			try
 			{
-				m_oColumns[m_sPKPrefix + "_ID"].Value = m_sID;
+				m_oColumns[m_sPKPrefix + "_ID"].Value = sID;
 				m_oColumns[m_sPKPrefix + "_NAME"].Value = m_sName;
 				m_oColumns[m_sPKPrefix + "_REVISION"].Value = m_nRevision;
 				
@@ -315,7 +315,7 @@ namespace calvoDor.ProFi.Storage.DOM
 			}
 			else if(oItem.Type.Name == "DateTime")
 			{
-				sResult = "CDate('" + ((DateTime)oItem.Value).ToShortDateString() + "')";
+				sResult = "CDate('" + ((DateTime)oItem.Value).ToString("yyyy-MM-dd HH:mm:ss") + "')";
 			}
 			else if(oItem.Type.Name == "Guid")
 			{

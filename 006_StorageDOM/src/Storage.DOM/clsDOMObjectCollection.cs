@@ -191,9 +191,10 @@ namespace calvoDor.ProFi.Storage.DOM
 			OleDbDataReader oReader = null;
 
 			m_oIdentities.Clear();
+			m_oObjects.Clear();
 			try
 			{
-				oReader = m_oDatabase.OpenReader(BuildSelect(sFKID, ""));
+				oReader = m_oDatabase.OpenReader(BuildSelect(sFKID, sCondition));
 				if(oReader != null)
 				{
 					while(oReader.Read())
@@ -228,9 +229,10 @@ namespace calvoDor.ProFi.Storage.DOM
 			OleDbDataReader oReader = null;
 
 			m_oIdentities.Clear();
+			m_oObjects.Clear();
 			try
 			{
-				oReader = m_oDatabase.OpenReader(BuildSelectCategories(sFKID, ""));
+				oReader = m_oDatabase.OpenReader(BuildSelectCategories(sFKID, sCondition));
 				if(oReader != null)
 				{
 					while(oReader.Read())
@@ -318,6 +320,11 @@ namespace calvoDor.ProFi.Storage.DOM
 						break;
 					}
 				}
+			}
+			if(bResult)
+			{
+				m_oIdentities.Clear();
+				m_oObjects.Clear();
 			}
 			return bResult;
 		}

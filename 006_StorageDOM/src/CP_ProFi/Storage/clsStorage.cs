@@ -127,6 +127,10 @@ namespace calvoDor.ProFi.Storage
 				m_sErrorMessage = m_oDatabase.ErrorMessage;
 				bRtn = false;
 			}
+			else
+			{
+				odr.Close();
+			}
 			return bRtn;
 		}
 
@@ -175,7 +179,7 @@ namespace calvoDor.ProFi.Storage
 						string sRESName = "";
 						if (sDuplicityCheckSettings.Contains("tsmiCompareName"))
 						{
-							sRESName = Converse(oNAMEAttr.Value);
+							sRESName = Converse(GetAttributeValue(oNode, "Name"));
 						}					
 
 						string sResID = CheckResult(oQuery.ID, sURL, sRESName);
@@ -539,7 +543,7 @@ namespace calvoDor.ProFi.Storage
 						oItem.Created = (DateTime)oReader["QRY_CREATED"];
 						oItem.Description = oReader["QRY_DESCRIPTION"].ToString();
 						oItem.CatID = oReader["QRY_CAT_ID"].ToString();
-						oItem.Name = oReader["CAT_NAME"].ToString();
+						oItem.Category[1] = oReader["CAT_NAME"].ToString();
 						oItem.NumberOfResults = Convert.ToInt32(oReader["NUM_RESULTS"]);
 						oRetVal.Add(oItem);
 					}
