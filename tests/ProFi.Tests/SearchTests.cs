@@ -208,6 +208,26 @@ namespace ProFi.Tests
         }
 
         [Fact]
+        public void GroupedValueAndEachListActionOfASiteReachItsRequests()
+        {
+            TestAppData.Install();
+            clsStorage oStorage = new clsStorage();
+            // Alfa's region joins a group of values (it has no synonym: its catalog id goes), its archive is a second list
+            oStorage.Database.Execute("UPDATE Request_Parameters SET RP_CONCAT = 'R', RP_CONCAT_CODE = ',' WHERE RP_IC_ID = '1c000000-0000-0000-0000-000000000003' AND RP_SIT_ID = '" + TestAppData.AlfaID + "'");
+            clsDOMAction oArchive = new clsDOMAction(oStorage.Database);
+            oArchive.Name = "GetList";
+            oArchive.URL = "http://127.0.0.1:18080/alfa/archiv";
+            Assert.True(new clsDOMActionCollection(oStorage.Database, TestAppData.AlfaID).Add(oArchive));
+
+            clsSearchEngine oSE = Engine(null, new[] { TestAppData.AlfaID }, Keyword, "programátor", "System.Windows.Forms.TextBox",
+                Region, Praha, "System.Windows.Forms.ComboBox");
+            oSE.ExecuteAll();
+
+            Assert.Empty(m_aErrors);
+            Assert.Equal(new[] { "Programátor C#", "Programátor Delphi" }, Names(Rows(oSE.Query.ID)));
+        }
+
+        [Fact]
         public void UpdaterAppliesTheServersScriptsAndRowsOnce()
         {
             string sDir = TestAppData.Install();

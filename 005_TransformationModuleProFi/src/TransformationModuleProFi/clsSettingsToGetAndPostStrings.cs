@@ -67,7 +67,7 @@ namespace calvoDor.ProFi
                 string strParamValue = this.GetSynonym(this.m_sSiteID, strConCatID);
                 if ((strGroupCode != null) && (strGroupCode != ""))
                 {
-                    objGroupedParams.AddURLParameterToCategory(strParamValue, strGroupSym, strGroupCode, str, strMethod);
+                    objGroupedParams.AddURLParameterToCategory((strParamValue == "(null)") ? this.ApplyEncodingForHttpRequest(strConCatID, strEncoding) : strParamValue, strGroupSym, strGroupCode, str, strMethod);
                 }
                 else
                 {

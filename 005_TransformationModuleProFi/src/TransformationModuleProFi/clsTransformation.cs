@@ -157,16 +157,16 @@ namespace calvoDor.ProFi.Transformation
             {
                 string outputDocument = "";
                 clsDOMAction action = list[i] as clsDOMAction;
-                sURLWithGetParameters = this.CompleteGetString(sURLWithGetParameters, strings.StringGet(), action.URL);
+                string sActionURL = this.CompleteGetString(sURLWithGetParameters, strings.StringGet(), action.URL);
                 string strPost = this.CompletePostString(strings.StringPost(), action.ConstPost);
                 if (WindowsIdentity.GetCurrent().Name == @"DEVHOST\John Doe")
                 {
-                    MessageBox.Show("URL: " + sURLWithGetParameters + '\r' + "CONST_POST: " + strPost);
+                    MessageBox.Show("URL: " + sActionURL + '\r' + "CONST_POST: " + strPost);
                 }
                 Encoding oEncoding = Encoding.GetEncoding(action.Site.Encoding);
                 try
                 {
-                    if (this.m_oHTTP.Execute(sURLWithGetParameters, strPost, ref outputDocument, oEncoding, this.m_sSiteUserAgent))
+                    if (this.m_oHTTP.Execute(sActionURL, strPost, ref outputDocument, oEncoding, this.m_sSiteUserAgent))
                     {
                         clsTemplate template = new clsTemplate(actionTemplates[i] as byte[]);
                         string sWhereXMLSaved = null;

@@ -64,7 +64,7 @@ namespace calvoDor.ProFi.Transformation
 			foreach (string sTemp in sCommentIfClosingTags)
 			{
 				nIndex = sTemp.ToString().IndexOf("-->");
-				if (nIndex > 0)
+				if (nIndex >= 0)
 					sNextText += sTemp.Substring(nIndex + 3);
 				else
 					sNextText += sTemp;
@@ -160,13 +160,16 @@ namespace calvoDor.ProFi.Transformation
 			try
 			{
 				sRetVal = Path.GetTempFileName();
-				FileStream oStream = File.Create(sRetVal);
-				oStream.Write(aRaw,0,aRaw.Length);
-				oStream.Flush();
-				oStream.Close();
+				using (FileStream oStream = File.Create(sRetVal))
+				{
+					oStream.Write(aRaw,0,aRaw.Length);
+					oStream.Flush();
+					oStream.Close();
+				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				m_sErrorMessage = string.Format("SaveTemporaryFile: {0}", ex.Message);
 				if ((sRetVal.Length > 0) && (File.Exists(sRetVal)))
 					File.Delete(sRetVal);
 				sRetVal = "";
