@@ -63,19 +63,21 @@ namespace calvoDor.ProFi.HTTP
             {
                 if (bWebClient)
                 {
-                    System.Net.WebClient oWebClient = new System.Net.WebClient();
-                    oWebClient.Encoding = oEncoding;
-                    oWebClient.Headers.Add("user-agent", sRealUserAgent);
-                    byte[] aData = new byte[0];
-                    aData = oWebClient.DownloadData(sURL);
-                    aOutputBuffer = oEncoding.GetString(aData);
+                    using (System.Net.WebClient oWebClient = new System.Net.WebClient())
+                    {
+                        oWebClient.Encoding = oEncoding;
+                        oWebClient.Headers.Add("user-agent", sRealUserAgent);
+                        byte[] aData = new byte[0];
+                        aData = oWebClient.DownloadData(sURL);
+                        aOutputBuffer = oEncoding.GetString(aData);
+                    }
                 }
                 else
                 {
                     aWriter = null;
                     aURLConnection = (HttpWebRequest)HttpWebRequest.Create(sURL);
                     aURLConnection.ContentType = "application/x-www-form-urlencoded";
-                    aURLConnection.ContentLength = sURLParams.Length;
+                    aURLConnection.ContentLength = Encoding.UTF8.GetByteCount(sURLParams);
                     aURLConnection.CookieContainer = oCookies;
                     if (sUserAgent != null && sUserAgent != "")
                         aURLConnection.UserAgent = sUserAgent;

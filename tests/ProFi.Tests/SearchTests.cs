@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text;
+using calvoDor.ProFi.HTTP;
 using calvoDor.ProFi.Business;
 using calvoDor.ProFi.SearchEngine;
 using calvoDor.ProFi.Storage;
@@ -77,11 +79,11 @@ namespace ProFi.Tests
             DataRow oAlfa = aRows.Single(r => (string)r["RES_NAME"] == "Programátor C#");
             Assert.Equal(new object[] { "Softwarová dílna s.r.o.", "Praha", new DateTime(2024, 5, 2), 55000m, "Alfa", "http://127.0.0.1:18080/alfa/nabidka/1" },
                 new[] { oAlfa["RES_COMPANY"], oAlfa["RES_LOCATION"], oAlfa["RES_DATE"], oAlfa["RES_CENA"], oAlfa["RES_SIT_ID"], oAlfa["INTERNAL_URL"] });
-            // Beta's dates are words, its links carry a session id that the site's Removing strips
+            // Beta's dates are words (days back from the search's time), its links carry a session id that the site's Removing strips
             DataRow oBeta = aRows.Single(r => (string)r["RES_NAME"] == "Senior programátor .NET");
             Assert.Equal(new object[] { DateTime.Today, 70000m, "Beta", "http://127.0.0.1:18080/beta/inzerat?id=11&zdroj=seznam" },
-                new[] { oBeta["RES_DATE"], oBeta["RES_CENA"], oBeta["RES_SIT_ID"], oBeta["INTERNAL_URL"] });
-            Assert.Equal(DateTime.Today.AddDays(-3), aRows.Single(r => (string)r["RES_NAME"] == "Junior programátor")["RES_DATE"]);
+                new[] { ((DateTime)oBeta["RES_DATE"]).Date, oBeta["RES_CENA"], oBeta["RES_SIT_ID"], oBeta["INTERNAL_URL"] });
+            Assert.Equal(DateTime.Today.AddDays(-3), ((DateTime)aRows.Single(r => (string)r["RES_NAME"] == "Junior programátor")["RES_DATE"]).Date);
         }
 
         [Fact]
@@ -205,6 +207,15 @@ namespace ProFi.Tests
 
             Assert.Contains(m_aErrors, s => s.StartsWith("m_oHTTP.Execute"));
             Assert.Equal(3, Rows(oSE.Query.ID).Length);
+        }
+
+        [Fact]
+        public void PostedParametersBeyondAsciiReachTheSite()
+        {
+            string sPage = "";
+            clsHTTP oHTTP = new clsHTTP();
+            Assert.True(oHTTP.Execute("http://127.0.0.1:18080/beta/search", "kw=programátor", ref sPage, Encoding.UTF8, "Mozilla/5.0"), oHTTP.ErrorMessage);
+            Assert.Contains("Junior programátor", sPage);
         }
 
         [Fact]
