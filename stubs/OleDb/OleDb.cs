@@ -2,7 +2,8 @@
 // Jet engine this machine lacks. It is compiled as source into ProFiClient, so these classes take
 // precedence over Mono's (warning CS0436), and keeps only the members the storage calls. The work is
 // handed on to SQLite through Mono.Data.Sqlite; the Jet SQL the program emits is translated on the way:
-// {guid} literals, '{guid}' strings, CDate('...') in the current culture and select @@identity.
+// {guid} literals, '{guid}' strings, CDate('...') in the current culture and select @@identity. Parameters
+// (positional, ?) keep GUIDs and dates in the database's text forms.
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
@@ -73,6 +74,8 @@ namespace System.Data.OleDb
 
         public OleDbTransaction Transaction { set { m_oInner.Transaction = value.Inner; } }
 
+        public OleDbParameterCollection Parameters { get { return new OleDbParameterCollection(m_oInner.Parameters); } }
+
         public OleDbDataReader ExecuteReader() { return new OleDbDataReader(m_oInner.ExecuteReader()); }
 
         public int ExecuteNonQuery() { return m_oInner.ExecuteNonQuery(); }
@@ -93,6 +96,23 @@ namespace System.Data.OleDb
                 return "'" + DateTime.Parse(oMatch.Groups[1].Value, CultureInfo.CurrentCulture).ToString("yyyy-MM-dd HH:mm:ss") + "'";
             // {guid}; an empty {} is a GUID column without a value
             return oMatch.Groups[2].Success ? "'" + oMatch.Groups[2].Value.ToLowerInvariant() + "'" : "NULL";
+        }
+    }
+
+    public class OleDbParameterCollection
+    {
+        private readonly SqliteParameterCollection m_oInner;
+
+        internal OleDbParameterCollection(SqliteParameterCollection oInner) { m_oInner = oInner; }
+
+        // Jet's parameters go by their order, not by their names
+        public void AddWithValue(string sName, object oValue)
+        {
+            if (oValue is Guid)
+                oValue = oValue.ToString();
+            else if (oValue is DateTime)
+                oValue = ((DateTime)oValue).ToString("yyyy-MM-dd HH:mm:ss");
+            m_oInner.Add(new SqliteParameter { Value = oValue });
         }
     }
 

@@ -65,8 +65,10 @@ namespace calvoDor.ProFi.Business
 					rsOut.Close();
 				}
 
-				catch
+				catch (System.Exception err)
 				{
+					if (sError == "")
+						sError = err.Message;
 				}				
 			}
 

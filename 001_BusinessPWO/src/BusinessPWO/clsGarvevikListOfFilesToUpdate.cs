@@ -124,7 +124,7 @@ namespace calvoDor.ProFi.Business
 				}
 				else
 				{
-						if (File.Exists(sOldXmlPath))
+						if (File.Exists(sOldXmlPath) && File.Exists(sTempXmlPath))
 						{
 							File.Delete(sOldXmlPath);
 						}

@@ -29,7 +29,7 @@ namespace calvoDor.ProFi.Storage
 		}
 		
 		// Отваряфе на таблица
-		public OleDbDataReader OpenReader(string sSQL)
+		public OleDbDataReader OpenReader(string sSQL, params object[] aParameters)
 		{
 			try
 			{
@@ -38,6 +38,8 @@ namespace calvoDor.ProFi.Storage
 				}
 				m_sErrorMessage = "";
 				OleDbCommand oCmd = new OleDbCommand(sSQL, m_oCon);
+				foreach(object oParameter in aParameters)
+					oCmd.Parameters.AddWithValue("?", oParameter);
 				OleDbDataReader oReader = oCmd.ExecuteReader();
 				return oReader;
 			}
@@ -67,7 +69,7 @@ namespace calvoDor.ProFi.Storage
 		}
 
 		// Изпълнява SQL израза с OleDb.NET (инсърт, апдейт и прочие)
-		public int Execute(string sSQL, ref int nID)
+		public int Execute(string sSQL, ref int nID, params object[] aParameters)
 		{
 			if(m_oCon.State == System.Data.ConnectionState.Closed)
 			{
@@ -82,6 +84,8 @@ namespace calvoDor.ProFi.Storage
 			try
 			{
 				OleDbCommand oCmd = new OleDbCommand(sSQL, m_oCon);
+				foreach(object oParameter in aParameters)
+					oCmd.Parameters.AddWithValue("?", oParameter);
 				oCmd.Transaction = oTransation;
 				nResult = oCmd.ExecuteNonQuery();
 				if(nID != -1)
@@ -109,10 +113,10 @@ namespace calvoDor.ProFi.Storage
 				return nResult;
 			}
 		}
-		public int Execute(string sSQL)
+		public int Execute(string sSQL, params object[] aParameters)
 		{
 			int nID = -1;
-			return Execute(sSQL, ref nID);
+			return Execute(sSQL, ref nID, aParameters);
 		}
 
 		// Затваря базата данни

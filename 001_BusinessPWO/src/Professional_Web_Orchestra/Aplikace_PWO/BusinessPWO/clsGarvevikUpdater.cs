@@ -125,7 +125,8 @@ namespace calvoDor.ProFi.Business
                     OleDbDataReader oReader = m_oDatabase.OpenReader(sSql);
                     if (oReader != null && oReader.Read())
                         sTimestampLocal = oReader["TIMESTAMP"].ToString();
-                    oReader.Close();
+                    if (oReader != null)
+                        oReader.Close();
 
                     if (sTimestampLocal != sTimestampWeb)
                     {
@@ -160,6 +161,11 @@ namespace calvoDor.ProFi.Business
                     string sName = xmlNode.Attributes["Name"].Value;
                     try
                     {
+                        // the file goes into the application's folder and nowhere else
+                        string sFullPath = Path.GetFullPath(Path.Combine(m_sApplicationDataDirectory, (sDirectory + "/" + sName).Replace('\\', '/').Replace('/', Path.DirectorySeparatorChar)));
+                        if (!sFullPath.StartsWith(Path.GetFullPath(m_sApplicationDataDirectory) + Path.DirectorySeparatorChar) || sName.IndexOfAny(new char[] { '/', '\\' }) >= 0)
+                            throw new Exception("soubor mimo složku aplikace");
+
                         string sDownloadFilePath = Path.Combine(m_sUpdateDirectory, sName);
 
                         string sResultStatus = clsDownloadUtility.DownloadFile(m_sBaseUrlForUpdate + sDirectory + "/" + sName, sDownloadFilePath);
@@ -216,11 +222,13 @@ namespace calvoDor.ProFi.Business
                 {
                     string sTableName = xmlNode.Attributes["Name"].Value;
                     DateTime dtTimestamp = Convert.ToDateTime(xmlNode.Attributes["TIMESTAMP"].Value);
+                    OleDbDataReader oReader = null;
                     
                     try
                     {
-                        string sSql = "UPDATE [Table_Update_Version] SET [TIMESTAMP] = " + ConvertDateTimeFromDotNetToSql(xmlNode.Attributes["TIMESTAMP"].Value) + " WHERE [TABLE_NAME] = '" + sTableName.Replace("'", "''") + "'";
-                        m_oDatabase.Execute(sSql);
+                        // the names stand in brackets, the values go as parameters
+                        if ((sTableName + xmlNode.Attributes["Columns"].Value).Contains("]"))
+                            throw new Exception("neplatný název tabulky nebo sloupce");
 
                         string[] aColumns = xmlNode.Attributes["Columns"].Value.Split(';');
 
@@ -233,7 +241,7 @@ namespace calvoDor.ProFi.Business
                             string sPrimaryValue=xmlTableUpdateRow.Attributes[sPrimary].Value;
                             string sRemoteTimestamp=xmlTableUpdateRow.Attributes["TIMESTAMP"].Value;
 
-                            OleDbDataReader oReader = m_oDatabase.OpenReader("SELECT * FROM [" + sTableName + "] WHERE [" + sPrimary + "] = " + xmlTableUpdateRow.Attributes[sPrimary].Value);
+                            oReader = m_oDatabase.OpenReader("SELECT * FROM [" + sTableName + "] WHERE [" + sPrimary + "] = ?", ParameterFromSqlLiteral(sPrimaryValue));
 
                             if (oReader.Read()) // local sql row exists
                             {
@@ -241,21 +249,25 @@ namespace calvoDor.ProFi.Business
                                 {
                                     // update
                                     StringBuilder sbUpdate = new StringBuilder("UPDATE [" + sTableName + "] SET ");
+                                    object[] aValues = new object[aColumns.Length];
                                     for (int i=1; i < aColumns.Length; i++)
                                     {
                                         if (i > 1)
                                             sbUpdate.Append(", ");
 
-                                        sbUpdate.Append("[" + aColumns[i].Split(':')[0] + "] = ");
+                                        sbUpdate.Append("[" + aColumns[i].Split(':')[0] + "] = ?");
 
                                         if (aColumns[i] == "TIMESTAMP:DATE")
-                                            sbUpdate.Append(ConvertDateTimeFromDotNetToSql(xmlTableUpdateRow.Attributes["TIMESTAMP"].Value));
+                                            aValues[i - 1] = DateTime.Parse(xmlTableUpdateRow.Attributes["TIMESTAMP"].Value);
                                         else
-                                            sbUpdate.Append(xmlTableUpdateRow.Attributes[aColumns[i].Split(':')[0]].Value);   
+                                            aValues[i - 1] = ParameterFromSqlLiteral(xmlTableUpdateRow.Attributes[aColumns[i].Split(':')[0]].Value);   
                                     }
                                     
-                                    sbUpdate.Append(" WHERE [" + sPrimary + "] = "+xmlTableUpdateRow.Attributes[sPrimary].Value);
-                                    m_oDatabase.Execute(sbUpdate.ToString());
+                                    sbUpdate.Append(" WHERE [" + sPrimary + "] = ?");
+                                    aValues[aColumns.Length - 1] = ParameterFromSqlLiteral(sPrimaryValue);
+                                    m_oDatabase.Execute(sbUpdate.ToString(), aValues);
+                                    if (m_oDatabase.ErrorMessage != "")
+                                        throw new Exception(m_oDatabase.ErrorMessage);
                                 }
                             }
                             else
@@ -272,19 +284,23 @@ namespace calvoDor.ProFi.Business
                                 }
 
                                 sbInsert.Append(") VALUES (");
+                                object[] aValues = new object[aColumns.Length];
                                 for (int i = 0; i < aColumns.Length; i++)
                                 {
                                     if (i > 0)
                                         sbInsert.Append(", ");
+                                    sbInsert.Append("?");
 
                                     if (aColumns[i] == "TIMESTAMP:DATE")
-                                        sbInsert.Append(ConvertDateTimeFromDotNetToSql(xmlTableUpdateRow.Attributes["TIMESTAMP"].Value));
+                                        aValues[i] = DateTime.Parse(xmlTableUpdateRow.Attributes["TIMESTAMP"].Value);
                                     else
-                                        sbInsert.Append(xmlTableUpdateRow.Attributes[aColumns[i].Split(':')[0]].Value);
+                                        aValues[i] = ParameterFromSqlLiteral(xmlTableUpdateRow.Attributes[aColumns[i].Split(':')[0]].Value);
                                 }
 
                                 sbInsert.Append(")");
-                                m_oDatabase.Execute(sbInsert.ToString());
+                                m_oDatabase.Execute(sbInsert.ToString(), aValues);
+                                if (m_oDatabase.ErrorMessage != "")
+                                    throw new Exception(m_oDatabase.ErrorMessage);
                             }
 
                             oReader.Close();
@@ -296,10 +312,15 @@ namespace calvoDor.ProFi.Business
                         }
                         oRead.Close();
                         oRead.Dispose();
+
+                        // the table is current once all its rows are
+                        m_oDatabase.Execute("UPDATE [Table_Update_Version] SET [TIMESTAMP] = ? WHERE [TABLE_NAME] = ?", dtTimestamp, sTableName);
                         sSuccesMessage = "aktualizace tabulky";
                     }
                     catch (Exception ex)
                     {
+                        if (oReader != null && !oReader.IsClosed)
+                            oReader.Close();
                         sSuccesMessage = "chyba při aktualizaci: " + ex.Message;
                     }
 
@@ -313,6 +334,20 @@ namespace calvoDor.ProFi.Business
 
             if (UpdateFinished != null)
                 m_fOwner.Invoke(UpdateFinished);
+        }
+
+        /// <summary>
+        /// A value of the update list, written as an SQL literal ('text', {guid}, NULL or a number), as a parameter.
+        /// </summary>
+        protected object ParameterFromSqlLiteral(string sLiteral)
+        {
+            if (sLiteral.Length > 1 && sLiteral.StartsWith("'") && sLiteral.EndsWith("'"))
+                return sLiteral.Substring(1, sLiteral.Length - 2).Replace("''", "'");
+            if (sLiteral.StartsWith("{"))
+                return new Guid(sLiteral);
+            if (sLiteral.ToUpper() == "NULL")
+                return DBNull.Value;
+            return sLiteral;
         }
 
         /// <summary>
