@@ -40,7 +40,6 @@ namespace ProFi.Tests
                 oSE.AddSearchParameter(aParams[i], aParams[i + 1], aParams[i + 2]);
             oSE.DuplicityCheck = "tsmiCompareName,tsmiCompareURL";
             oSE.FiltersToApply = new clsBusinessUserFilter[0];
-            oSE.OnProgress += () => { };
             oSE.OnError += (oError, sLocation) => m_aErrors.Add(sLocation + ": " + oError);
             return oSE;
         }
@@ -255,6 +254,21 @@ namespace ProFi.Tests
 
             clsGarvevikUpdater oAgain = new clsGarvevikUpdater(SearchSiteFixture.UpdateUrl);
             Assert.Equal(0, oAgain.GetNumberOfFilesToUpdate() + oAgain.GetNumberOfDatabaseTablesToUpdate());
+        }
+
+        [Fact]
+        public void TableWhoseRowsFailToUpdateStaysToBeUpdated()
+        {
+            TestAppData.Install();
+            clsStorage oStorage = new clsStorage();
+            // an older layout of the table, without a column that the server's rows carry
+            oStorage.Database.Execute("ALTER TABLE Catalog_Property DROP COLUMN CPR_IC_ID");
+
+            clsGarvevikUpdater oUpdater = new clsGarvevikUpdater(SearchSiteFixture.UpdateUrl);
+            Assert.Equal(1, oUpdater.GetNumberOfDatabaseTablesToUpdate());
+            oUpdater.UpdateApplicationFiles();
+
+            Assert.Equal(new DateTime(2024, 1, 1), oStorage.Database.GetOneResult("SELECT [TIMESTAMP] FROM [Table_Update_Version] WHERE [TABLE_NAME] = 'Catalog_Property'"));
         }
     }
 }
