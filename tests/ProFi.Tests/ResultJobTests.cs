@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using calvoDor.ProFi;
 using calvoDor.ProFi.Business;
@@ -245,11 +246,20 @@ namespace ProFi.Tests
                 oClient.Call("dgvResult_Scroll", oClient.Grid, new ScrollEventArgs(ScrollEventType.SmallIncrement, 1, ScrollOrientation.HorizontalScroll));
 
                 oClient.Click("tvrThumbnail_Click");
+                // meanwhile a thumbnail made for a caller that listens to its end alone
+                Bitmap oDelivered = null;
+                clsWebsiteThumbnailImage oThumbnail = new clsWebsiteThumbnailImage("http://127.0.0.1:18080/", 768, 1024, 170, 170);
+                oThumbnail.OnEndSearch += (sQueryID, sResultID, oImage) => oDelivered = oImage;
+                Thread oThread = new Thread(oThumbnail.GenerateWebSiteThumbnailImage);
+                oThread.SetApartmentState(ApartmentState.STA);
+                oThread.Start();
 
                 // the browser has no engine here: the picture comes back blank after the 25 s timeout
                 ClientWindow.WaitFor(() => oRow.Cells["RES_THUMBNAIL"].Value is Image, "the thumbnail", 60);
                 Assert.NotNull(new clsDOMResult(new clsStorage().Database, (string)oRow.Cells[0].Value).Thumbnail);
                 Assert.Equal("Připraven", oClient.Get<ToolStripStatusLabel>("tsStatus1").Text);
+                Assert.True(oThread.Join(30000));
+                Assert.NotNull(oDelivered);
             }
         }
     }

@@ -174,12 +174,15 @@ namespace calvoDor.ProFi.Business
 			
 			if (m_Url != null && m_Url != "")
 			{
-				this.OnBeginSearch(m_sQueryID,m_sResultID);
+				if (this.OnBeginSearch != null)
+					this.OnBeginSearch(m_sQueryID,m_sResultID);
 				_GenerateWebSiteThumbnailImage();
 				if (m_bStop==false)
 				{
-					this.OnEndSearch(m_sQueryID,m_sResultID,m_Bitmap);
-					this.onSearchCompleted(this);
+					if (this.OnEndSearch != null)
+						this.OnEndSearch(m_sQueryID,m_sResultID,m_Bitmap);
+					if (this.onSearchCompleted != null)
+						this.onSearchCompleted(this);
 				}
 				else
 				{
@@ -279,6 +282,7 @@ namespace calvoDor.ProFi.Business
 			// create the thumbnail
 			b.DrawToBitmap(_bitmap, b.Bounds);
 			m_Bitmap = (Bitmap) _bitmap.GetThumbnailImage(m_ThumbnailWidth, m_ThumbnailHeight, null, new IntPtr(0));
+			_bitmap.Dispose();
 
 			// set a flag so that _GenerateThumbNail knows the thumb has been created
 			m_bWasCompleted = true;

@@ -97,7 +97,7 @@ namespace calvoDor.ProFi.Business
                 if (m_bCaseSensitive)
                     iIndex = m_sbHtmlCode.ToString().IndexOf(sCodeBefore + sTextToUnhighlight + sCodeAfter, iStartIndex);
                 else
-                    iIndex = m_sbHtmlCode.ToString().ToLower().IndexOf(sCodeBefore + sTextToUnhighlight.ToLower() + sCodeAfter, iStartIndex);
+                    iIndex = m_sbHtmlCode.ToString().ToLower().IndexOf((sCodeBefore + sTextToUnhighlight + sCodeAfter).ToLower(), iStartIndex);
 
                 if (iIndex != -1)
                 {

@@ -710,7 +710,8 @@ namespace calvoDor.ProFi.Business
                 tWebsiteThumbnail.SetApartmentState(System.Threading.ApartmentState.STA);
                 sWebsiteThumbnail.THBThread = tWebsiteThumbnail;
                 //Keep the thumbnail in the running collection
-                m_arlRunningThumnails.Add(sWebsiteThumbnail);
+                lock (m_arlRunningThumnails)
+                    m_arlRunningThumnails.Add(sWebsiteThumbnail);
                 tWebsiteThumbnail.Start();
             }
             catch (Exception ex)
@@ -721,6 +722,7 @@ namespace calvoDor.ProFi.Business
 
         public void StopRunThumbanil()
         {
+            lock (m_arlRunningThumnails)
             try
             {
                 foreach (clsWebsiteThumbnailImage sWebsite in m_arlRunningThumnails)
@@ -744,6 +746,7 @@ namespace calvoDor.ProFi.Business
 
         public void StopRunThumbanil(string sQueryID)
         {
+            lock (m_arlRunningThumnails)
             try
             {
                 int iNumberOfAborts = 0;
@@ -781,7 +784,8 @@ namespace calvoDor.ProFi.Business
         {
             try
             {
-                m_arlRunningThumnails.Remove(clsThumbnail);
+                lock (m_arlRunningThumnails)
+                    m_arlRunningThumnails.Remove(clsThumbnail);
             }
             catch (Exception ex)
             {
@@ -819,7 +823,7 @@ namespace calvoDor.ProFi.Business
 
         public string CreateUrl(clsDOMResult oRes)
         {
-            return oRes.URL.StartsWith("http://") ? oRes.URL : string.Format("http://{0}/{1}", oRes.Site.URL, oRes.URL);
+            return oRes.URL.StartsWith("http") ? oRes.URL : string.Format("http://{0}/{1}", oRes.Site.URL, oRes.URL);
         }
 
         public int RunningThumbnailsCount()

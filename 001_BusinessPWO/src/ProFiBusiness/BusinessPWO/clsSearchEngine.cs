@@ -322,12 +322,15 @@ namespace calvoDor.ProFi.SearchEngine
         public void ExecuteAll()
         {
             if (OnBeginSearch != null)
-                this.OnBeginSearch(this.GetBusinessQuery(), this.m_bIsRefresh);
+                this.m_fOwner.Invoke(new BeginAndEndSearchEventHandler(this.OnBeginSearch),
+                new object[] { GetBusinessQuery(), m_bIsRefresh }
+                );
 
 
             try
             {
                 InitQuery();
+                if (m_sError != "") return;
 
                 m_oStorage.DisconnectAllFiltersFromQuery(m_oQuery.ID);
                 // connect all the filters to the query
@@ -337,8 +340,6 @@ namespace calvoDor.ProFi.SearchEngine
                         bizFilter.ID, m_oQuery.ID
                         );
                 }
-
-                if (m_sError != "") return;
 
                 foreach (string[] aItem in m_arlSites)
                 {
@@ -381,6 +382,7 @@ namespace calvoDor.ProFi.SearchEngine
                 if (!oSite.IsInitialized)
                 {
                     m_sError = "Nepodařilo se najít zdroj.";
+                    return;
                 }
             }
             catch (Exception ex)
@@ -487,22 +489,26 @@ namespace calvoDor.ProFi.SearchEngine
 
         private void oTransf_clsTransformationOnRequestSent()
         {
-            this.OnProgress();
+            if (OnProgress != null)
+                this.OnProgress();
         }
         
         private void oTransf_clsTransformationOnResponseRead()
         {
-            this.OnProgress();
+            if (OnProgress != null)
+                this.OnProgress();
         }
 
         private void oTransf_clsTransformationOnParsed()
         {
-            this.OnProgress();
+            if (OnProgress != null)
+                this.OnProgress();
         }
 
         private void oTransf_clsTransformationOnSaved()
         {
-            this.OnProgress();
+            if (OnProgress != null)
+                this.OnProgress();
         }
 
         public void RemoveSite(string sSiteID)
@@ -557,6 +563,7 @@ namespace calvoDor.ProFi.SearchEngine
                 if (!oSite.IsInitialized)
                 {
                     m_sError = "Nepodařilo se najít zdroj.";
+                    return;
                 }
             }
             catch (Exception ex)
@@ -617,33 +624,39 @@ namespace calvoDor.ProFi.SearchEngine
         public void ActionAll()
         {
             if (OnBeginSearch != null)
-                this.OnBeginSearch(this.GetBusinessQuery(), this.m_bIsRefresh);
-
-            InitQuery();
-
-            m_oStorage.DisconnectAllFiltersFromQuery(m_oQuery.ID);
-
-            if (m_sError != "") return;
-
-            foreach (string[] aItem in m_arlSites)
-            {
-                if (m_bCancelled || m_bClosingRequested)
-                {
-                    //canceled
-                    break;
-                }
-                ExecuteAction(aItem);
-
-                System.Threading.Thread.Sleep(500);
-            }
-
-            Close();
-            System.Threading.Thread.Sleep(200);
-
-            if (OnEndSearch != null)
-                this.m_fOwner.Invoke(new BeginAndEndSearchEventHandler(this.OnEndSearch),
+                this.m_fOwner.Invoke(new BeginAndEndSearchEventHandler(this.OnBeginSearch),
                 new object[] { GetBusinessQuery(), m_bIsRefresh }
                 );
+
+            try
+            {
+                InitQuery();
+                if (m_sError != "") return;
+
+                m_oStorage.DisconnectAllFiltersFromQuery(m_oQuery.ID);
+
+                foreach (string[] aItem in m_arlSites)
+                {
+                    if (m_bCancelled || m_bClosingRequested)
+                    {
+                        //canceled
+                        break;
+                    }
+                    ExecuteAction(aItem);
+
+                    System.Threading.Thread.Sleep(500);
+                }
+            }
+            finally
+            {
+                Close();
+                System.Threading.Thread.Sleep(200);
+
+                if (OnEndSearch != null)
+                    this.m_fOwner.Invoke(new BeginAndEndSearchEventHandler(this.OnEndSearch),
+                    new object[] { GetBusinessQuery(), m_bIsRefresh }
+                    );
+            }
         }
 
         /// <summary>
@@ -665,6 +678,7 @@ namespace calvoDor.ProFi.SearchEngine
                 if (!oSite.IsInitialized)
                 {
                     m_sError = "Nepodařilo se najít zdroj.";
+                    return null;
                 }
             }
             catch (Exception ex)
