@@ -197,6 +197,12 @@ namespace ProFi.Tests
                 Assert.Equal("#;Název;Firma;Místo;Datum;Plat;Zdroj;INTERNAL_URL;Náhled", aLines[0]);
                 Assert.StartsWith("1;Analytik dat;Data a.s.;Brno;", aLines[1]);
                 Assert.EndsWith(";52000;Beta;http://127.0.0.1:18080/beta/inzerat?id=15&zdroj=seznam;", aLines[1]);
+
+                // a value with the separator and quotes stands in quotes, its quotes doubled
+                oClient.Search("sazeč");
+                oClient.FileToSave = sFile + ".2.csv";
+                oClient.Click("tsmiExportCSV_Click");
+                Assert.StartsWith("1;Sazeč;\"Tiskárna \"\"U Zlatého klasu\"\"; Brno\";Brno;", File.ReadAllLines(sFile + ".2.csv", Encoding.Default)[1]);
             }
         }
 
@@ -228,6 +234,13 @@ namespace ProFi.Tests
                 Assert.Equal("Programátor ručně", oSaved.Cells["RES_NAME"].Value);
                 Assert.Equal("Ruční firma", oSaved.Cells["RES_COMPANY"].Value);
                 Assert.Equal(7, oSaved.Cells["RES_NUMBER"].Value);
+
+                // the category's favourites (a query of no sites), in more columns than the form has fields
+                fSave.SitesInCategory = oClient.Get<clsQueryManager>("m_oQueryManager").GetFavoriteBusinessQueryByCategory(oQuery.Category).Sites;
+                fSave.ColumnDescription = oQuery.Category[2] + ";Popis:RES_DETAIL:S;Požadavky:RES_REQUIREMENTS:S;Výhody:RES_BONUS:S;Poznámka:RES_NOTE:S";
+                fSave.GetReady();
+                Assert.Empty(ClientWindow.Field<ComboBox>(fSave, "cboSite").Items);
+                Assert.Equal("Výhody", ClientWindow.Field<Label>(fSave, "lblVariantField4").Text);
             }
         }
 

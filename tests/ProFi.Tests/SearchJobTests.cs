@@ -69,12 +69,35 @@ namespace ProFi.Tests
         }
 
         [Fact]
+        public void ListWithNoItemChosenSendsNoValue()
+        {
+            // a list box of the advanced form whose catalog has no items yet
+            string sAppData = TestAppData.Install();
+            clsDatabase oDatabase = new clsDatabase();
+            oDatabase.Execute("INSERT INTO Input_Controls_Types VALUES ('00000005-0000-0000-0000-000000000000', 'Field', 'lbo')");
+            oDatabase.Execute("INSERT INTO Input_Controls VALUES ('1c000000-0000-0000-0000-000000000005', '" + TestAppData.CategoryID + "', '00000005-0000-0000-0000-000000000000', 'Obor', 3, 2)");
+            using (ClientWindow oClient = new ClientWindow(sAppData))
+            {
+                oClient.Category.Checked = true;
+                ClientWindow.Pump();
+                oClient.Get<TabControl>("tbcSearchCriteria").SelectedIndex = 1;
+                oClient.AdvancedPanel.Controls[ClientWindow.AdvancedKeyword].Text = "analytik";
+                Assert.Null(((ListBox)oClient.AdvancedPanel.Controls["00000005-0000-0000-0000-000000000000"]).SelectedItem);
+
+                oClient.Click("butSearchA_Click");
+                oClient.FinishSearch();
+
+                Assert.Equal(new[] { "Analytik dat" }, oClient.Names);
+            }
+        }
+
+        [Fact]
         public void EmptyKeywordSearchesAllOffers()
         {
             using (ClientWindow oClient = new ClientWindow())
             {
                 oClient.Search("");
-                Assert.Equal(10, oClient.Grid.Rows.Count);
+                Assert.Equal(11, oClient.Grid.Rows.Count);
             }
         }
 
@@ -208,6 +231,10 @@ namespace ProFi.Tests
                 // the next search applies the checked filter at once
                 oClient.Search("programátor");
                 Assert.Equal(2, oClient.Grid.Rows.Count);
+
+                // with no query left, there is nothing to apply the filters to
+                oClient.Call("CloseResultTabs");
+                Assert.False(ClientWindow.Field<Button>(oClient.Get<UserControl>("ucApplyFilters1"), "btnApplyFilters").Enabled);
             }
         }
 
@@ -224,6 +251,14 @@ namespace ProFi.Tests
                 TextBox txtResult = (TextBox)typeof(frmDebugXSLT).GetField("txtTransformationResult", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(aDebug[0]);
                 Assert.Equal(3, txtResult.Text.Split(new[] { "<Result " }, StringSplitOptions.None).Length - 1);
                 Assert.Equal(0, oClient.Grid.Rows.Count);
+
+                // with a prefix, a node's path carries it at each step, the root's too
+                ClientWindow.Field<ComboBox>(aDebug[0], "cboPrefix").SelectedIndex = 1;
+                TreeView tvwDocumentTree = ClientWindow.Field<TreeView>(aDebug[0], "tvwDocumentTree");
+                tvwDocumentTree.SelectedNode = tvwDocumentTree.Nodes.Cast<TreeNode>().First(n => n.Nodes.Count > 0).Nodes[0];
+                string sPath = ClientWindow.Field<TextBox>(aDebug[0], "txtNodePath").Text;
+                Assert.StartsWith("/html:", sPath);
+                Assert.Equal(2, sPath.Split(new[] { "/html:" }, StringSplitOptions.None).Length - 1);
             }
         }
     }

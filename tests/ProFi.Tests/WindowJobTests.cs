@@ -76,13 +76,20 @@ namespace ProFi.Tests
                 CheckedListBox chklbFilters = (CheckedListBox)oClient.Get<UserControl>("ucApplyFilters1").Controls[0].Controls["chklbFilters"];
                 Assert.Equal(new[] { "bez Javy" }, chklbFilters.Items.Cast<clsBusinessUserFilter>().Select(f => f.Name));
 
+                // a word typed before a rename, the empty row Mono's grid commits when a user passes through, and a word still in the editor
+                DataGridView dgvWords = ClientWindow.Field<DataGridView>(fFilters, "dgvUserFilterWords");
+                Action<DataGridView, string> TypeWord = (dgv, sWord) =>
+                {
+                    dgv.CurrentCell = dgv.Rows[dgv.NewRowIndex].Cells[0];
+                    dgv.BeginEdit(true);
+                    dgv.EditingControl.Text = sWord;
+                    dgv.EndEdit();
+                };
+                TypeWord(dgvWords, "Java");
                 Click(fFilters, "btnRenameFilter_Click");
                 ClientWindow.Field<TextBox>(fFilters, "txtNewUserFilterName").Text = "žádná Java";
                 Click(fFilters, "btnConfirmCreation_Click");
-                // a word entered, the empty row Mono's grid commits when a user passes through, and a word still in the editor
-                ClientWindow.Field<System.Data.DataTable>(fFilters, "m_oDataTableOfWords").Rows.Add("Java");
                 ClientWindow.Field<System.Data.DataTable>(fFilters, "m_oDataTableOfWords").Rows.Add("");
-                DataGridView dgvWords = ClientWindow.Field<DataGridView>(fFilters, "dgvUserFilterWords");
                 dgvWords.CurrentCell = dgvWords.Rows[dgvWords.NewRowIndex].Cells[0];
                 dgvWords.BeginEdit(true);
                 dgvWords.EditingControl.Text = "Praha";
@@ -100,9 +107,20 @@ namespace ProFi.Tests
                 // opened again from the filter list, for the filter to delete
                 oClient.Call("ucApplyFilters1_FilterEditingRequested", oFilter.ID);
                 fFilters = Application.OpenForms.OfType<frmUserFilters>().Single();
+                // a word entered in another filter stays when the user goes to the list of filters and picks one with the keys
+                Click(fFilters, "btnCreateNewUserFilter_Click");
+                ClientWindow.Field<TextBox>(fFilters, "txtNewUserFilterName").Text = "jen Brno";
+                Click(fFilters, "btnConfirmCreation_Click");
+                TypeWord(ClientWindow.Field<DataGridView>(fFilters, "dgvUserFilterWords"), "Brno");
+                ComboBox cboUserFilterName = ClientWindow.Field<ComboBox>(fFilters, "cboUserFilterName");
+                typeof(Control).GetMethod("OnEnter", Private).Invoke(cboUserFilterName, new object[] { EventArgs.Empty });
+                cboUserFilterName.SelectedItem = cboUserFilterName.Items.Cast<clsBusinessUserFilter>().Single(f => f.ID == oFilter.ID);
+                string sOtherID = oQM.GetUserFilters().Single(f => f.Name == "jen Brno").ID;
+                Assert.Equal(new[] { "Brno" }, oQM.GetDataTableWithUserFilterWords(sOtherID).Rows.Cast<System.Data.DataRow>().Select(r => r[0]));
+
                 oClient.Answer(DialogResult.Yes, () => Click(fFilters, "btnDeleteFilter_Click"));
-                Assert.Empty(oQM.GetUserFilters());
-                Assert.Empty(chklbFilters.Items);
+                Assert.Equal(new[] { sOtherID }, oQM.GetUserFilters().Select(f => f.ID));
+                Assert.Equal(new[] { "jen Brno" }, chklbFilters.Items.Cast<clsBusinessUserFilter>().Select(f => f.Name));
             }
         }
 

@@ -214,6 +214,7 @@ namespace calvoDor.ProFi.Client
             oBrowser.DrawToBitmap(oPage, new Rectangle(Point.Empty, oPage.Size));
             m_oQueryManager.SaveThumbnail(dgv.Parent.Tag.ToString(), dgv.Rows[iRow].Cells[0].Value.ToString(),
                 (Bitmap)oPage.GetThumbnailImage(170, 170, null, IntPtr.Zero));
+            oPage.Dispose();
         }
 
         private void m_oQueryManager_OnBeginThumbnail(string sQueryID, string sRecordID)

@@ -43,7 +43,7 @@ namespace calvoDor.ProFi.Client
             {
                 if (m_oData != null)
                 {
-                    if (tbNotes.Text.Length > 0 && m_oData.Load())
+                    if ((tbNotes.Text.Length > 0 || !String.IsNullOrEmpty(m_oData.Note)) && m_oData.Load())
                     {
                         m_oData.Note = tbNotes.Text;
                         ((clsDOMObject)m_oData).Save();
@@ -63,6 +63,7 @@ namespace calvoDor.ProFi.Client
                 }
                 else
                 {
+                    m_oData = null;
                     Visible = false;
                 }
 
@@ -351,7 +352,7 @@ namespace calvoDor.ProFi.Client
             {
                 m_oData.Hit = m_oData.Hit + 1;
                 m_oData.Save();
-                System.Diagnostics.Process.Start((m_oData.URL.StartsWith("http://"))?m_oData.URL:string.Format("http://{0}/{1}", m_oData.Site.URL, m_oData.URL));
+                System.Diagnostics.Process.Start((m_oData.URL.StartsWith("http"))?m_oData.URL:string.Format("http://{0}/{1}", m_oData.Site.URL, m_oData.URL));
             }
             catch (Exception E)
             {
@@ -402,7 +403,7 @@ namespace calvoDor.ProFi.Client
             {
                 m_oData.Hit = m_oData.Hit + 1;
                 m_oData.Save();
-                System.Diagnostics.Process.Start((m_oData.URL.StartsWith("http://")) ? m_oData.URL : string.Format("http://{0}/{1}", m_oData.Site.URL, m_oData.URL));
+                System.Diagnostics.Process.Start((m_oData.URL.StartsWith("http")) ? m_oData.URL : string.Format("http://{0}/{1}", m_oData.Site.URL, m_oData.URL));
             }
             catch (Exception E)
             {

@@ -83,6 +83,8 @@ namespace calvoDor.ProFi.Client
                     chklbFilters.SetItemChecked(chklbFilters.Items.Count - 1, m_oQueryManager.IsFilterSelectedForQuery(oFilter.ID, sCurrentQueryID));
                 }
             }
+
+            btnApplyFilters.Enabled = (!string.IsNullOrEmpty(this.m_sCurrentQueryID) && m_iCheckedItems > 0);
         }
 
         private void chklbFilters_ItemCheck(object sender, ItemCheckEventArgs e)

@@ -50,9 +50,9 @@ namespace calvoDor.ProFi.Client
 				var arrBusinessInputParameters = manager.GetOrderedListForSearchType(iSearchType);
 				
 				bool bFirstTextBoxProcessed = false;
+				int iLabelsPerRow = 0;
 				foreach (Business.clsBusinessInputParameter oBIP in arrBusinessInputParameters)             
                 {
-					int iLabelsPerRow = 0;
                     Control oControl = CreateControlFromBIP(oBIP);
 					
 					if ((oControl is TextBox) && (!bFirstTextBoxProcessed))
@@ -700,7 +700,11 @@ namespace calvoDor.ProFi.Client
 
                 for (int i = 0; i < oValues.Count; i++)
                 {
-                    byte[] b = System.Text.Encoding.Default.GetBytes(oValues[i] as string);
+                    // a value with the separator, a quote or a line break goes in quotes, its quotes doubled
+                    string sValue = oValues[i] as string;
+                    if (sValue.IndexOfAny(new char[] { ';', '"', '\r', '\n' }) >= 0)
+                        sValue = "\"" + sValue.Replace("\"", "\"\"") + "\"";
+                    byte[] b = System.Text.Encoding.Default.GetBytes(sValue);
                     if (bFirst)
                     {
                         bFirst = false;

@@ -323,6 +323,7 @@ namespace calvoDor.ProFi.Client
             clsInputControl ttextBox = null;
             for (int iNoArg = 1; iNoArg <= 2; iNoArg++)
             {
+                ttextBox = null;
                 for (int I = 1; I <= oCollection.NumberOfControls(iNoArg); I++)
                 {
                     textBox = oCollection.GetControlByOrder(iNoArg, I);
@@ -746,7 +747,7 @@ namespace calvoDor.ProFi.Client
 
                 sUrl = oSE.GetSiteProperty(oTvSourcesNode.Name.ToString(), out sUtf8Content, out sIso88592);
                 System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
-                string postDataHeader = "Content-Type: application/x-www-form-urlencoded\n\r";
+                string postDataHeader = "Content-Type: application/x-www-form-urlencoded\r\n";
                 byte[] postData = encoding.GetBytes(sUtf8Content);
                 GetKeywordsToHighlight();
                 if (sUrl != null && sUrl != "")
@@ -781,6 +782,8 @@ namespace calvoDor.ProFi.Client
                 if (BQuery.IsInitialized) break;
                 MessageBox.Show(loop.ToString() + ". pokus (z maximálně " + counter.ToString() + ") o načtení dotazu selhal.");
             }
+            if (!BQuery.IsInitialized)
+                return;
             SetTreeCheckedStatesFromBQuery(BQuery);
             SetControlsFromBQuery(BQuery);
         }
@@ -789,6 +792,8 @@ namespace calvoDor.ProFi.Client
         {
             string sBQueryCategoryId = oBQuery.Category[0];
             TreeNode tnCategory = tvSources.Nodes[sBQueryCategoryId];
+            if (tnCategory == null)
+                return;
             tvSources.AfterCheck -= new TreeViewEventHandler(tvSources_AfterCheck);
             tvSources.AfterSelect -= new TreeViewEventHandler(tvSources_AfterSelect);
 
@@ -796,6 +801,7 @@ namespace calvoDor.ProFi.Client
             tnCategory.Checked = SetTreeFromBQuery(tnCategory.Nodes, oBQuery.Sites);
             RemoveAllInputControls();
             LoadControlsFromDatabase(sBQueryCategoryId);
+            pnlCurtain.Tag = sBQueryCategoryId;
             
             tvSources.AfterCheck += new TreeViewEventHandler(tvSources_AfterCheck);
             tvSources.AfterSelect += new TreeViewEventHandler(tvSources_AfterSelect);

@@ -188,7 +188,8 @@ namespace calvoDor.ProFi
                 cboSite.Items.Add(oSite);
             }
 
-            cboSite.SelectedIndex = 0;
+            if (cboSite.Items.Count > 0)
+                cboSite.SelectedIndex = 0;
 
             nudResultNumber.Value = m_iResultNumberToSuggest;
             nudPrice.Value = 0;
@@ -218,7 +219,7 @@ namespace calvoDor.ProFi
                     continue;
                 }
 
-                if (!m_sFixedFieldColumnNames.Contains(aColumnDescription[1]) && aColumnDescription[0] != "#")
+                if (Array.IndexOf(m_sFixedFieldColumnNames.Split(';'), aColumnDescription[1]) < 0 && aColumnDescription[0] != "#" && m_iVariantFieldsUsed < m_aAllVariantFields.Length)
                 {
                     m_aAllVariantFieldLabels[m_iVariantFieldsUsed].Visible = true;
                     m_aAllVariantFieldLabels[m_iVariantFieldsUsed].Text = aColumnDescription[0];
@@ -264,7 +265,7 @@ namespace calvoDor.ProFi
                     {
                         aAttributes.Add(new object[] { oControl.Tag.ToString(), (oControl as TextBox).Text });
                     }
-                    if (oControl is ComboBox)
+                    if (oControl is ComboBox && (oControl as ComboBox).SelectedItem != null)
                     {
                         oItem = (oControl as ComboBox).SelectedItem;
                         aAttributes.Add(new object[] { oControl.Tag.ToString(), (oItem as TreeNode).Text });

@@ -188,6 +188,7 @@ namespace calvoDor.ProFi.Client
             this.cboUserFilterName.TabIndex = 2;
             this.cboUserFilterName.SelectedIndexChanged += new System.EventHandler(this.cboUserFilterName_SelectedIndexChanged);
             this.cboUserFilterName.DropDown += new System.EventHandler(this.cboUserFilterName_DropDown);
+            this.cboUserFilterName.Enter += new System.EventHandler(this.cboUserFilterName_DropDown);
             // 
             // txtNewUserFilterName
             // 
@@ -561,6 +562,7 @@ namespace calvoDor.ProFi.Client
         /// </summary>
         private void btnRenameFilter_Click(object sender, System.EventArgs e)
         {
+            UnsavedChangesAlert();
             m_chFormState = 'r';
             txtNewUserFilterName.Text = GetSelectedFilter().Name;
             SwitchFilterCreationMode(true);

@@ -28,7 +28,12 @@ namespace calvoDor.ProFi.Client
             DataTable oDT = m_oQueryManager.GetDataTableWithResults(oBusinessQuery.ID, oBusinessQuery.Category[2],
                 tsmiWebThumbnail.Checked);
 
-            if (m_oQueryManager.ReadError() != "") return;
+            if (m_oQueryManager.ReadError() != "")
+            {
+                tsStatus1.Text = "Připraven";
+                Cursor = Cursors.Default;
+                return;
+            }
 
             DataGridView oDGV = (oTD.Controls["oDGV"]) as DataGridView;
 
@@ -584,7 +589,10 @@ namespace calvoDor.ProFi.Client
             do
             {
                 attempts++;
-            } while ((!m_oQueryManager.GetQuery(sQueryID).IsInitialized));
+            } while ((!m_oQueryManager.GetQuery(sQueryID).IsInitialized) && attempts < 5);
+
+            if (!m_oQueryManager.GetQuery(sQueryID).IsInitialized)
+                return;
 
             ucApplyFilters1.RefreshFilters(sQueryID);
             ApplySelectedFilters(sQueryID);
@@ -783,9 +791,9 @@ namespace calvoDor.ProFi.Client
  
                 string sSort = "";
 
-                int iSortedColumnIndex = oDGV.SortedColumn.Index;
                 if (oDGV.SortOrder != SortOrder.None)
                 {
+                    int iSortedColumnIndex = oDGV.SortedColumn.Index;
                     sSort = iSortedColumnIndex.ToString() + ":" +
                             ((oDGV.SortOrder == SortOrder.Ascending) ? "A" : "D");
                 }

@@ -264,6 +264,8 @@ namespace calvoDor.ProFi.Client
                     fProgress.Close();
                 }
             }
+            else
+                fProgress.Dispose();
             Cursor = Cursors.Default;
         }
 
@@ -296,10 +298,12 @@ namespace calvoDor.ProFi.Client
                         sValue = (ctrl as TextBox).Text;
                         break;
                     case "System.Windows.Forms.ComboBox":
-                        sValue = ((ctrl as ComboBox).SelectedItem as clsStorageItem).ID;
+                        if ((ctrl as ComboBox).SelectedItem != null)
+                            sValue = ((ctrl as ComboBox).SelectedItem as clsStorageItem).ID;
                         break;
                     case "System.Windows.Forms.ListBox":
-                        sValue = ((ctrl as ListBox).SelectedItem as clsStorageItem).ID;
+                        if ((ctrl as ListBox).SelectedItem != null)
+                            sValue = ((ctrl as ListBox).SelectedItem as clsStorageItem).ID;
                         break;
                     case "System.Windows.Forms.CheckBox":
                         sValue = ((ctrl as CheckBox).Checked ? "_Checked" : "_Unchecked");

@@ -480,7 +480,7 @@ namespace calvoDor.ProFi
       {
         sNodeType = deNode.Name;
         if (!sNodeType.StartsWith ("#"))
-          sNodeType = "/" + sNodeType;
+          sNodeType = "/" + (string)this.cboPrefix.SelectedItem + sNodeType;
         else
           sNodeType = sNodeType + ": " + '"' + deNode.Value + '"';
 

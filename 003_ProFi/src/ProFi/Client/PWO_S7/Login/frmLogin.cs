@@ -239,7 +239,7 @@ namespace calvoDor.ProFi.Client
 			// lRError
 			// 
 			this.lRError.AutoSize = true;
-			this.lRError.Location = new System.Drawing.Point(14, 392);
+			this.lRError.Location = new System.Drawing.Point(14, 300);
 			this.lRError.Name = "lRError";
 			this.lRError.Size = new System.Drawing.Size(0, 13);
 			this.lRError.TabIndex = 23;
@@ -689,7 +689,7 @@ namespace calvoDor.ProFi.Client
 			clsGlobalConfiguration oGCfg = new clsGlobalConfiguration();
 			eLogin.Clear();
 			lRError.Visible = true;
-			SetLoginStatus("Připojuji se k PWO serveru..",false);
+			SetRegisterStatus("Připojuji se k PWO serveru..",false);
 			calvoDor.ProFi.WSCommunication.clsWSComm oComm = new calvoDor.ProFi.WSCommunication.clsWSComm(oGCfg.SettingsURL);
 			if (oComm.IsInitialized)
 			{
@@ -725,14 +725,14 @@ namespace calvoDor.ProFi.Client
 				else
 				{
 					lRError.Visible = true;
-					MessageBox.Show(String.Format(oComm.GetErrorMessage(nRes,Thread.CurrentThread.CurrentCulture.LCID) + "\nOriginální chyba:"+ oComm.GetLastExtendedError(),tbRUID.Text));
+					MessageBox.Show(String.Format(oComm.GetErrorMessage(nRes,Thread.CurrentThread.CurrentCulture.LCID),tbRUID.Text) + "\nOriginální chyba:"+ oComm.GetLastExtendedError());
 				}
 			}
 			else
 			{
-				eLogin.SetError(butLogin,"Nelze se přihlásit na webovou službu PWO. Originální chyba :" + oComm.ErrorMessage);
+				eLogin.SetError(butRRegister,"Nelze se přihlásit na webovou službu PWO. Originální chyba :" + oComm.ErrorMessage);
 			}
-			SetLoginStatus("Přihlášení se nezdařilo!",true);			
+			SetRegisterStatus("Přihlášení se nezdařilo!",true);			
 			butRRegister.Enabled = true;
 		}
 
