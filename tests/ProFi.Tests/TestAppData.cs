@@ -43,7 +43,7 @@ namespace ProFi.Tests
         {
             string sAppData = Path.Combine(Path.GetTempPath(), "profi-appdata-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", sAppData);
-            Run("bash", Path.Combine(RepoRoot, "003_ProFi/AppData/install.sh"));
+            Run("bash", Path.Combine(RepoRoot, "ProFiClient/AppData/install.sh"));
             return Path.Combine(sAppData, "Professional Web Orchestra");
         }
 

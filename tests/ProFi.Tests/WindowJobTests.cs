@@ -191,7 +191,7 @@ namespace ProFi.Tests
         [Fact]
         public void HelpFileStandsBesideTheProgram()
         {
-            Assert.True(File.Exists(Path.Combine(TestAppData.RepoRoot, "003_ProFi/bin/Debug/net48/PWO.chm")));
+            Assert.True(File.Exists(Path.Combine(TestAppData.RepoRoot, "ProFiClient/bin/Debug/net48/PWO.chm")));
         }
 
         [Fact]

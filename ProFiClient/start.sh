@@ -9,8 +9,8 @@ if ! (exec 3<>/dev/tcp/127.0.0.1/18080) 2>/dev/null; then
     mono "$root/stubs/SearchSite/bin/Debug/net48/SearchSite.exe" > "${TMPDIR:-/tmp}/SearchSite.log" 2>&1 &
     sleep 1
 fi
-bash "$root/003_ProFi/AppData/install.sh"
-cd "$root/003_ProFi/bin/Debug/net48"
+bash "$root/ProFiClient/AppData/install.sh"
+cd "$root/ProFiClient/bin/Debug/net48"
 export MONO_IOMAP=all
 if [ -n "$DISPLAY" ]; then
     exec mono ProFiClient.exe
