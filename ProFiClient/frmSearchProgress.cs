@@ -124,7 +124,7 @@ namespace calvoDor.ProFi
 			m_sErrorLocation = m_oSearchEngine.ErrorLocation;
 
 			//explicitně nastavíme Ownera
-			this.m_oSearchEngine.SetOwner((Form) this);
+			this.m_oSearchEngine.SetOwner(this);
 			//a předáme UID uživatele
 			this.m_oSearchEngine.UID = sUID;
 		}
@@ -510,8 +510,6 @@ namespace calvoDor.ProFi
                     frmDebugXSLT oFrm = new frmDebugXSLT(sDebugRecord[1], sDebugRecord[0]);
 
                     oFrm.Show();
-
-                    DialogResult oResult = oFrm.DialogResult;
                 }
 
                 //volání externí obsluhy uzavření okna

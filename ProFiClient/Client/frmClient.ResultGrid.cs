@@ -93,9 +93,9 @@ namespace calvoDor.ProFi.Client
                         toolTip1.SetToolTip(oButtonParams, "hledat synonyma");
 						oButtonParams.Size = new System.Drawing.Size(oControl.Height, oControl.Height);
 						oButtonParams.Location = new Point( oControl.Location.X + oControl.Width, oControl.Location.Y);
-						oButtonParams.Tag = oControl as TextBox;
-						(oControl as TextBox).Tag = oButtonParams;
-						(oControl as TextBox).TextChanged += new EventHandler(TextBoxInputControl_TextChanged);
+						oButtonParams.Tag = oControl;
+						oControl.Tag = oButtonParams;
+						oControl.TextChanged += new EventHandler(TextBoxInputControl_TextChanged);
 						oButtonParams.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
 						oButtonParams.Click += new EventHandler(btnSynonyms_Click);
 						
@@ -146,12 +146,12 @@ namespace calvoDor.ProFi.Client
 					if(oCB.DataSource != null)
 						oCB.DataSource = null;
 
-                    ArrayList m_arl = m_oQueryManager.GetItemsForListControl(oCB.Tag.ToString());
-                    m_arl.Insert(0, new Storage.clsStorageItem("",""));
+                    ArrayList arlItems = m_oQueryManager.GetItemsForListControl(oCB.Tag.ToString());
+                    arlItems.Insert(0, new Storage.clsStorageItem("",""));
 
                     oCB.DisplayMember = "Name";
                     oCB.ValueMember = "ID";
-                    oCB.DataSource = m_arl;
+                    oCB.DataSource = arlItems;
 
                 }
 
@@ -159,15 +159,15 @@ namespace calvoDor.ProFi.Client
                 if(oControl is ListBox)
                 {
                     
-                    ListBox oCB = oControl as ListBox;
+                    ListBox oLB = oControl as ListBox;
 					
-					if (oCB.DataSource != null)
-						oCB.DataSource = null;
+					if (oLB.DataSource != null)
+						oLB.DataSource = null;
 
-                    ArrayList m_arl = m_oQueryManager.GetItemsForListControl(oCB.Tag.ToString());
-                    oCB.DisplayMember = "Name";
-                    oCB.ValueMember = "ID";
-                    oCB.DataSource = m_arl;
+                    ArrayList arlItems = m_oQueryManager.GetItemsForListControl(oLB.Tag.ToString());
+                    oLB.DisplayMember = "Name";
+                    oLB.ValueMember = "ID";
+                    oLB.DataSource = arlItems;
                 }
             }
         }
@@ -431,7 +431,7 @@ namespace calvoDor.ProFi.Client
             {
                 int iRowIndex = -1;
 
-                int m_iNumber = 0;
+                int iNumberFound = 0;
 
                 if (tstxtSearchInResults.Text != "")
                 {
@@ -444,7 +444,7 @@ namespace calvoDor.ProFi.Client
                                 if (oCell.Value.ToString().ToUpper().Contains(tstxtSearchInResults.Text.ToUpper()))
                                 {
                                     oRow.Selected = true;
-                                    m_iNumber += 1;
+                                    iNumberFound += 1;
 
                                     if (iRowIndex == -1)
                                     {
@@ -476,7 +476,7 @@ namespace calvoDor.ProFi.Client
                 {
                     dgv.FirstDisplayedScrollingRowIndex = iRowIndex;
                 }
-                tslblNumberFound.Text = "Nalezeno: " + m_iNumber.ToString();
+                tslblNumberFound.Text = "Nalezeno: " + iNumberFound.ToString();
             }
             catch
             {
@@ -999,7 +999,7 @@ namespace calvoDor.ProFi.Client
             // k danému dotazu, pak je vytvořen.
             if (bNewTD)
             {
-				oTD = CreateNewTab(sQueryID, (oBQuery.QueryType == 1 ? "Oblíbené: " : "") + (oBQuery.Description.Length <= 50 ? oBQuery.Description : oBQuery.Description.Substring(0, 50) + "..."));
+				oTD = CreateNewTab(sQueryID, (oBQuery.QueryType == (int)Business.BusinessQueryType.Favorites ? "Oblíbené: " : "") + (oBQuery.Description.Length <= 50 ? oBQuery.Description : oBQuery.Description.Substring(0, 50) + "..."));
 			}
 			
 			// Výsledky se do záložky načítají jen u nové záložky nebo při obnovení.

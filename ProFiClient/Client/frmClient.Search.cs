@@ -429,7 +429,7 @@ namespace calvoDor.ProFi.Client
             {
                 try
                 {
-                    string sQueryID = (oTab as Control).Tag.ToString();
+                    string sQueryID = oTab.Tag.ToString();
 
                     clsBusinessQuery oBQ = m_oQueryManager.GetQuery(sQueryID);
                     string[] sCategory = oBQ.Category;
@@ -617,7 +617,7 @@ namespace calvoDor.ProFi.Client
             if (m_bClosingApplication)
                 return;
             TabbedDocument oTab = GetCurrentTab();
-            string sQueryID = (oTab as Control).Tag.ToString();
+            string sQueryID = oTab.Tag.ToString();
             tvQueries.SelectedNode = tvQueries.GetNodeByTag(sQueryID);
             tvqRefresh_Click(null, null);
         }
@@ -730,7 +730,7 @@ namespace calvoDor.ProFi.Client
                 if (tvQueries.SelectedNode != null)
                     if (tvQueries.SelectedNode.Parent == tvQueries.Nodes[0] && tvQueries.SelectedNode.Tag != null)
                     {
-                        ((Control)dwQueries).Text = "Ctrl-Enter pro zrušení změn";
+                        dwQueries.Text = "Ctrl-Enter pro zrušení změn";
                         string sQueryID = tvQueries.SelectedNode.Tag.ToString();
                         clsBusinessQuery oBQuery = m_oQueryManager.GetQuery(sQueryID);
 
@@ -759,7 +759,7 @@ namespace calvoDor.ProFi.Client
         {
             try
             {
-                ((Control)dwQueries).Text = "Historie hledání";
+                dwQueries.Text = "Historie hledání";
                 e.Node.EndEdit(m_bCancelQueryNameEditing);
                 e.CancelEdit = true;
                 tvQueries.LabelEdit = false;
@@ -781,7 +781,7 @@ namespace calvoDor.ProFi.Client
                 TabbedDocument oTab = this.GetResultTabByQueryId(sQueryID);
                 if (oTab != null)
                 {
-                    (oTab as Control).Text = oBQ.Description.Length <= 50 ? oBQ.Description : oBQ.Description.Substring(0, 50) + "...";
+                    oTab.Text = oBQ.Description.Length <= 50 ? oBQ.Description : oBQ.Description.Substring(0, 50) + "...";
                 }
             }
             catch
@@ -878,10 +878,10 @@ namespace calvoDor.ProFi.Client
         private void LoadControlsValue()
         {
             Control.ControlCollection ctrls;
-            Panel[] paneels = new Panel[2] { this.panelSimple, this.panelAdvanced };
+            Panel[] aPanels = new Panel[2] { this.panelSimple, this.panelAdvanced };
             for (int i = 0; i <= 1; i++)
             {
-                ctrls = paneels[i].Controls;
+                ctrls = aPanels[i].Controls;
                 foreach (Control ctrl in ctrls)
                 {
                     if (ctrl is TextBox || ctrl is ComboBox || ctrl is ListBox)

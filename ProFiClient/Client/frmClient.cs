@@ -190,7 +190,7 @@ namespace calvoDor.ProFi.Client
 
         private void SetImportResultsFromBrowserEnabledState()
         {
-            tsmiImportResultsFromBrowser.Enabled = ((TD.SandDock.DockControl)dwWebBrowser).IsOpen;
+            tsmiImportResultsFromBrowser.Enabled = dwWebBrowser.IsOpen;
         }
 
         private bool LoadDockLayout()
@@ -345,14 +345,14 @@ namespace calvoDor.ProFi.Client
             Control oTBFinal = null;
             foreach (Control c in tbcSearchCriteria.SelectedTab.Controls[0].Controls)
             {
-                bool sResult_empty = ((c is TextBox) &&
+                bool bEmpty = ((c is TextBox) &&
                     ((TextBox)c).Text.Trim() == "") ||
                     ((c is ComboBox) &&
                     (((ComboBox)c).SelectedItem as clsStorageItem == null ||
                     ((clsStorageItem)((ComboBox)c).SelectedItem).Name.Trim() == ""));
 
-                if (c is TextBox && sResult_empty == false || 
-                    c is ComboBox && sResult_empty == false)
+                if (c is TextBox && bEmpty == false || 
+                    c is ComboBox && bEmpty == false)
                 {
                     if (oTBFinal != null)
                     {
@@ -642,11 +642,9 @@ namespace calvoDor.ProFi.Client
 
         private TreeNode GetRootNode(TreeNode oNode)
         {
-            TreeNode rN = null;
             if (oNode.Parent == null)
                 return oNode;
-            rN = GetRootNode(oNode.Parent);
-            return rN;
+            return GetRootNode(oNode.Parent);
         }
         #endregion
 
@@ -742,10 +740,10 @@ namespace calvoDor.ProFi.Client
                 }
 
                 string sUtf8Content = null;
-                string sIso88592 = "ISO-8859-2";
+                string sHeader;
                 string sUrl = null;
 
-                sUrl = oSE.GetSiteProperty(oTvSourcesNode.Name.ToString(), out sUtf8Content, out sIso88592);
+                sUrl = oSE.GetSiteProperty(oTvSourcesNode.Name, out sUtf8Content, out sHeader);
                 System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
                 string postDataHeader = "Content-Type: application/x-www-form-urlencoded\r\n";
                 byte[] postData = encoding.GetBytes(sUtf8Content);

@@ -477,7 +477,7 @@ namespace calvoDor.ProFi.Client
 			this.Name = "frmLogin";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Přihlášení";
-			this.Load += new System.EventHandler(this.frmMain_Load);
+			this.Load += new System.EventHandler(this.frmLogin_Load);
 			this.pLogin.ResumeLayout(false);
 			this.pLogin.PerformLayout();
 			this.pRegister.ResumeLayout(false);
@@ -543,7 +543,7 @@ namespace calvoDor.ProFi.Client
 		}
 		#endregion
 
-		private void frmMain_Load(object sender, System.EventArgs e)
+		private void frmLogin_Load(object sender, System.EventArgs e)
 		{
 			clsLocalConfiguration oConfig = new clsLocalConfiguration();
 

@@ -187,11 +187,11 @@ namespace calvoDor.ProFi.Client
 
         private void tsmiEditThisUserFilter_Click(object sender, EventArgs e)
         {
-            clsBusinessUserFilter oUserFiletr = chklbFilters.SelectedItem as clsBusinessUserFilter;
+            clsBusinessUserFilter oUserFilter = chklbFilters.SelectedItem as clsBusinessUserFilter;
             
             if (this.FilterEditingRequested != null)
             {
-                this.FilterEditingRequested(oUserFiletr.ID);
+                this.FilterEditingRequested(oUserFilter.ID);
             }
         }
 

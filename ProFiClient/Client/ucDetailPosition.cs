@@ -30,12 +30,12 @@ namespace calvoDor.ProFi.Client
         {
             get
             {
-                string sRCLicID = "";
+                string sID = "";
                 if (m_oData != null)
                 {
-                    sRCLicID = m_oData.ID;
+                    sID = m_oData.ID;
                 }
-                return sRCLicID;
+                return sID;
 
             }
             
@@ -46,7 +46,7 @@ namespace calvoDor.ProFi.Client
                     if ((tbNotes.Text.Length > 0 || !String.IsNullOrEmpty(m_oData.Note)) && m_oData.Load())
                     {
                         m_oData.Note = tbNotes.Text;
-                        ((clsDOMObject)m_oData).Save();
+                        m_oData.Save();
                     }
                 }
 
