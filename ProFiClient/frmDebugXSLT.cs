@@ -80,10 +80,10 @@ namespace calvoDor.ProFi
       cboEncoding.Visible = false;
       cboEncoding.Items.Clear ();
       // Přidám kódování
-      foreach (string sPrefix in new string[] {
+      foreach (string sEncoding in new string[] {
         "1250:windows-1250", "28592:iso-8859-2", "65001:UTF-8"
       })
-        cboEncoding.Items.Add (sPrefix);
+        cboEncoding.Items.Add (sEncoding);
       cboEncoding.SelectedIndex = 0;
       cboEncoding.Visible = true;
       

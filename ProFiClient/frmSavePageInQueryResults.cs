@@ -263,7 +263,7 @@ namespace calvoDor.ProFi
                 {
                     if (oControl is TextBox)
                     {
-                        aAttributes.Add(new object[] { oControl.Tag.ToString(), (oControl as TextBox).Text });
+                        aAttributes.Add(new object[] { oControl.Tag.ToString(), oControl.Text });
                     }
                     if (oControl is ComboBox && (oControl as ComboBox).SelectedItem != null)
                     {
