@@ -98,6 +98,6 @@ INSERT INTO Catalog_Synonyms VALUES ('c5000000-0000-0000-0000-000000000001', 'PH
 INSERT INTO Catalog_Synonyms VALUES ('c5000000-0000-0000-0000-000000000002', 'BRN', 0, 0, 'c9000000-0000-0000-0000-000000000002', '50000000-0000-0000-0000-000000000002', '2024-01-01 00:00:00');
 INSERT INTO Catalog_Synonyms VALUES ('c5000000-0000-0000-0000-000000000003', 'OVA', 0, 0, 'c9000000-0000-0000-0000-000000000003', '50000000-0000-0000-0000-000000000002', '2024-01-01 00:00:00');
 
--- The tables the update server may change (clsGarvevikUpdater), with the version this database holds.
+-- The tables the update server may change (clsUpdater), with the version this database holds.
 INSERT INTO Table_Update_Version VALUES ('Catalog_Property', '2024-01-01 00:00:00');
 INSERT INTO Table_Update_Version VALUES ('Catalog_Synonyms', '2024-01-01 00:00:00');

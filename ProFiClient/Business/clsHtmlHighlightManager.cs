@@ -55,10 +55,10 @@ namespace calvoDor.ProFi.Business
                 if (iIndex != -1)
                 {
                     // check for HTML code
-                    int iAngleWhileIndex = m_sbHtmlCode.ToString().IndexOf("<", iIndex + sTextToHighlight.Length);
-                    int iAngleWhileIndex2 = m_sbHtmlCode.ToString().IndexOf(">", iIndex + sTextToHighlight.Length);
+                    int iNextOpeningAngleIndex = m_sbHtmlCode.ToString().IndexOf("<", iIndex + sTextToHighlight.Length);
+                    int iNextClosingAngleIndex = m_sbHtmlCode.ToString().IndexOf(">", iIndex + sTextToHighlight.Length);
 
-                    if ((iAngleWhileIndex >= 0 && iAngleWhileIndex2 >= 0 && iAngleWhileIndex2 < iAngleWhileIndex) || (iAngleWhileIndex2 >= 0 && iAngleWhileIndex == -1))
+                    if ((iNextOpeningAngleIndex >= 0 && iNextClosingAngleIndex >= 0 && iNextClosingAngleIndex < iNextOpeningAngleIndex) || (iNextClosingAngleIndex >= 0 && iNextOpeningAngleIndex == -1))
                         iStartIndex = iIndex + 1;
                     else
                     {

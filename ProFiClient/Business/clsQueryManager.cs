@@ -458,7 +458,7 @@ namespace calvoDor.ProFi.Business
         public string GetQuerySettingsAsXML(string sQueryID)
         {
             clsDOMQuery oQuery = new clsDOMQuery(m_oStorage.Database, sQueryID);
-            if (oQuery.QueryType != 0)
+            if (oQuery.QueryType != (int)BusinessQueryType.Source)
                 return "";
             return oQuery.SettingsAsXML1;
         }

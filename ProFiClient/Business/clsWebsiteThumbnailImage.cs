@@ -28,7 +28,7 @@ namespace calvoDor.ProFi.Business
 		private Thread m_thread;
 		private string m_sQueryID;
 		private string m_sResultID;
-		private ArrayList m_arlOlist;
+		private ArrayList m_arlItemList;
 		private string m_Url;
 		private int m_ThumbnailWidth;
 		private int m_ThumbnailHeight;
@@ -115,7 +115,7 @@ namespace calvoDor.ProFi.Business
 		{
 			set
 			{
-				m_arlOlist = value;
+				m_arlItemList = value;
 			}
 		}
 

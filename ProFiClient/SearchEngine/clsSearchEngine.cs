@@ -256,7 +256,7 @@ namespace calvoDor.ProFi.SearchEngine
                 m_oQuery.CatID = m_aCategory[0];
                 m_oQuery.UserID = m_sUID;
                 m_oQuery.Revision = 0;
-                m_oQuery.QueryType = 0;
+                m_oQuery.QueryType = (int)BusinessQueryType.Source;
                 m_oQuery.Description = m_sSearchName;
             }
             else
@@ -713,7 +713,7 @@ namespace calvoDor.ProFi.SearchEngine
 
             return sResult;
         }
-        public string GetSiteProperty(string sSiteID,out string bytPost, out string sHeader)
+        public string GetSiteProperty(string sSiteID,out string sPost, out string sHeader)
         {
             string sResult = "";
             clsDOMSite oSite = new clsDOMSite(m_oStorage.Database, sSiteID);
@@ -722,7 +722,7 @@ namespace calvoDor.ProFi.SearchEngine
             oTransf.SetSite(oSite.ID, oSite.UserAgent);
             ArrayList aRetVal = oTransf.GetSiteProperty(m_arlSearchParameters);
             sResult = aRetVal[0].ToString();
-            bytPost = aRetVal[1].ToString();
+            sPost = aRetVal[1].ToString();
             sHeader = aRetVal[2].ToString();
             return sResult;
         }

@@ -1,5 +1,5 @@
 // Stand-in for the web sites that ProFi searches (the sites Alfa and Beta of the seed data) and for the
-// update server of clsGarvevikUpdater, on 127.0.0.1 (port 18080, or the first argument).
+// update server of clsUpdater, on 127.0.0.1 (port 18080, or the first argument).
 // Alfa answers GET /alfa/search?q=&region=&fulltime= (and /alfa/archiv, its site action) with a table of
 // offers; Beta answers POST /beta/search (kw=&kraj=&uvazek=) with blocks of offers. The rows are computed
 // from the request over offers.tsv: every word of the keyword in the offer's text, the region by the

@@ -242,7 +242,7 @@ namespace ProFi.Tests
         {
             string sDir = TestAppData.Install();
 
-            clsGarvevikUpdater oUpdater = new clsGarvevikUpdater(SearchSiteFixture.UpdateUrl);
+            clsUpdater oUpdater = new clsUpdater(SearchSiteFixture.UpdateUrl);
             Assert.Equal(1, oUpdater.GetNumberOfFilesToUpdate());
             Assert.Equal(1, oUpdater.GetNumberOfDatabaseTablesToUpdate());
             oUpdater.UpdateApplicationFiles();
@@ -252,7 +252,7 @@ namespace ProFi.Tests
             Assert.Equal(new[] { "Brno", "Ostrava a okolí", "Plzeň", "Praha" },
                 new clsStorage().GetFilters(Region).Cast<clsStorageItem>().Select(i => i.Name));
 
-            clsGarvevikUpdater oAgain = new clsGarvevikUpdater(SearchSiteFixture.UpdateUrl);
+            clsUpdater oAgain = new clsUpdater(SearchSiteFixture.UpdateUrl);
             Assert.Equal(0, oAgain.GetNumberOfFilesToUpdate() + oAgain.GetNumberOfDatabaseTablesToUpdate());
         }
 
@@ -264,7 +264,7 @@ namespace ProFi.Tests
             // an older layout of the table, without a column that the server's rows carry
             oStorage.Database.Execute("ALTER TABLE Catalog_Property DROP COLUMN CPR_IC_ID");
 
-            clsGarvevikUpdater oUpdater = new clsGarvevikUpdater(SearchSiteFixture.UpdateUrl);
+            clsUpdater oUpdater = new clsUpdater(SearchSiteFixture.UpdateUrl);
             Assert.Equal(1, oUpdater.GetNumberOfDatabaseTablesToUpdate());
             oUpdater.UpdateApplicationFiles();
 

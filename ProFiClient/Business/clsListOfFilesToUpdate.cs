@@ -5,9 +5,9 @@ using System.IO;
 namespace calvoDor.ProFi.Business
 {
 	/// <summary>
-	/// Summary description for clsGarvevikListOfFilesToUpdate.
+	/// Summary description for clsListOfFilesToUpdate.
 	/// </summary>
-	public class clsGarvevikListOfFilesToUpdate
+	public class clsListOfFilesToUpdate
 	{
 		protected XmlDocument m_oOldTransformationScriptsUpdateTimestamp;
 		protected XmlDocument m_oDownloadedTransformationScriptsUpdateTimestamp;
@@ -61,7 +61,7 @@ namespace calvoDor.ProFi.Business
 		}
 		#endregion
 
-		public clsGarvevikListOfFilesToUpdate(string sBaseUrlForUpdate, string sApplicationDataDirectory)
+		public clsListOfFilesToUpdate(string sBaseUrlForUpdate, string sApplicationDataDirectory)
 		{
 			m_oFilesToUpdate = null;
 			m_sBaseUrlForUpdate = sBaseUrlForUpdate;

@@ -9,7 +9,7 @@ using calvoDor.ProFi.Storage;
 
 namespace calvoDor.ProFi.Business
 {
-    public class clsGarvevikUpdater
+    public class clsUpdater
     {
         // Protected properties
         protected string m_sBaseUrlForUpdate = "";
@@ -17,7 +17,7 @@ namespace calvoDor.ProFi.Business
         protected string m_sApplicationDataDirectory = "";
         protected string m_sUpdateDirectory = "";
         protected string m_sErrorMessage = "";
-        protected clsGarvevikListOfFilesToUpdate m_oListOfFilesToUpdate;
+        protected clsListOfFilesToUpdate m_oListOfFilesToUpdate;
         protected Form m_fOwner;
         protected clsDatabase m_oDatabase;
 
@@ -35,12 +35,12 @@ namespace calvoDor.ProFi.Business
             set { m_fOwner = value; }
         }
 
-        public clsGarvevikUpdater()
+        public clsUpdater()
         {
             ConstructorBody(null);
         }
 
-        public clsGarvevikUpdater(string sBaseUrlForUpdate)
+        public clsUpdater(string sBaseUrlForUpdate)
         {
             ConstructorBody(sBaseUrlForUpdate);
         }
@@ -55,7 +55,7 @@ namespace calvoDor.ProFi.Business
             m_sUpdateDirectory = Path.Combine(m_sApplicationDataDirectory, "Update");
             CheckApplicationDirectories();
             
-            m_oListOfFilesToUpdate = new clsGarvevikListOfFilesToUpdate(m_sBaseUrlForUpdate, m_sApplicationDataDirectory);
+            m_oListOfFilesToUpdate = new clsListOfFilesToUpdate(m_sBaseUrlForUpdate, m_sApplicationDataDirectory);
             m_sErrorMessage=m_oListOfFilesToUpdate.ErrorMessage;
         }
 
@@ -94,9 +94,9 @@ namespace calvoDor.ProFi.Business
 
                     if (File.Exists(sLocalFile) && File.Exists(sLocalFileTimestamp))
                     {
-                        DateTime dtLoaclTimestamp = GetTimestampOfLocalFile(sLocalFile);
+                        DateTime dtLocalTimestamp = GetTimestampOfLocalFile(sLocalFile);
 
-                        if (dtLoaclTimestamp == dtTimestamp)
+                        if (dtLocalTimestamp == dtTimestamp)
                             bToUpdate = false;
                     }
 
@@ -112,7 +112,7 @@ namespace calvoDor.ProFi.Business
 
         public int GetNumberOfDatabaseTablesToUpdate()
         {
-            int iNumberOfFiles = 0;
+            int iNumberOfTables = 0;
             if (m_oListOfFilesToUpdate.XmlListOfTablesToUpdate != null)
                 foreach (XmlNode xmlNode in m_oListOfFilesToUpdate.XmlListOfTablesToUpdate)
                 {
@@ -130,12 +130,12 @@ namespace calvoDor.ProFi.Business
 
                     if (sTimestampLocal != sTimestampWeb)
                     {
-                        iNumberOfFiles++;
+                        iNumberOfTables++;
                         xmlNode.Attributes["NeedsUpdating"].Value = "True";
                     }
                 }
 
-            return iNumberOfFiles;
+            return iNumberOfTables;
         }
 
         protected string ConvertDateTimeFromDotNetToSql(string sDateTime)
