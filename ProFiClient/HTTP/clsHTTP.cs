@@ -23,29 +23,27 @@ namespace calvoDor.ProFi.HTTP
         {
             get
             {
-                string aReturn = m_sErrorMessage;
+                string sReturn = m_sErrorMessage;
                 m_sErrorMessage = "";
-                return aReturn;
+                return sReturn;
             }
         }
 
         public bool Execute(string sURL, string sParams, ref string sBuffer, Encoding oEncoding, string sUserAgent)
         {
-            bool aReturn;
-            aReturn = GetWeb(sURL, sParams, new CookieContainer(), ref sBuffer, oEncoding, sUserAgent);
-            return aReturn;
+            return GetWeb(sURL, sParams, new CookieContainer(), ref sBuffer, oEncoding, sUserAgent);
         }
 
-        private bool GetWeb(string sURL, string sURLParams, CookieContainer oCookies, ref string aOutputBuffer,
+        private bool GetWeb(string sURL, string sURLParams, CookieContainer oCookies, ref string sOutputBuffer,
             Encoding oEncoding, string sUserAgent)
         {
-            bool aReturn = false;
-            StreamWriter aWriter = null;
-            HttpWebRequest aURLConnection = null;
-            NetworkCredential aNetCredentials = null;
-            WebResponse aURLResponse = null;
-            StreamReader aBufferedReader = null;
-            Stream aStream = null;
+            bool bReturn = false;
+            StreamWriter oWriter = null;
+            HttpWebRequest oURLConnection = null;
+            NetworkCredential oNetCredentials = null;
+            WebResponse oURLResponse = null;
+            StreamReader oBufferedReader = null;
+            Stream oStream = null;
 
 
             bool bWebClient = (sUserAgent != null && sUserAgent.StartsWith("WebClient*"));
@@ -67,35 +65,32 @@ namespace calvoDor.ProFi.HTTP
                     {
                         oWebClient.Encoding = oEncoding;
                         oWebClient.Headers.Add("user-agent", sRealUserAgent);
-                        byte[] aData = new byte[0];
-                        aData = oWebClient.DownloadData(sURL);
-                        aOutputBuffer = oEncoding.GetString(aData);
+                        byte[] aData = oWebClient.DownloadData(sURL);
+                        sOutputBuffer = oEncoding.GetString(aData);
                     }
                 }
                 else
                 {
-                    aWriter = null;
-                    aURLConnection = (HttpWebRequest)HttpWebRequest.Create(sURL);
-                    aURLConnection.ContentType = "application/x-www-form-urlencoded";
-                    aURLConnection.ContentLength = Encoding.UTF8.GetByteCount(sURLParams);
-                    aURLConnection.CookieContainer = oCookies;
+                    oURLConnection = (HttpWebRequest)HttpWebRequest.Create(sURL);
+                    oURLConnection.ContentType = "application/x-www-form-urlencoded";
+                    oURLConnection.ContentLength = Encoding.UTF8.GetByteCount(sURLParams);
+                    oURLConnection.CookieContainer = oCookies;
                     if (sUserAgent != null && sUserAgent != "")
-                        aURLConnection.UserAgent = sUserAgent;
-                    aURLConnection.Method = "POST";
-                    aNetCredentials = new NetworkCredential("", "");
-                    aURLConnection.Credentials = aNetCredentials;
-                    aWriter = new StreamWriter(aURLConnection.GetRequestStream());
-                    aWriter.Write(sURLParams);
-                    aWriter.Close();
-                    aWriter = null;
-                    aURLResponse = aURLConnection.GetResponse();
-                    aStream = aURLResponse.GetResponseStream();
-                    aBufferedReader = null;
-                    aBufferedReader = new StreamReader(aStream, oEncoding, true);
-                    aOutputBuffer = aBufferedReader.ReadToEnd();
-                    aBufferedReader.Close();
+                        oURLConnection.UserAgent = sUserAgent;
+                    oURLConnection.Method = "POST";
+                    oNetCredentials = new NetworkCredential("", "");
+                    oURLConnection.Credentials = oNetCredentials;
+                    oWriter = new StreamWriter(oURLConnection.GetRequestStream());
+                    oWriter.Write(sURLParams);
+                    oWriter.Close();
+                    oWriter = null;
+                    oURLResponse = oURLConnection.GetResponse();
+                    oStream = oURLResponse.GetResponseStream();
+                    oBufferedReader = new StreamReader(oStream, oEncoding, true);
+                    sOutputBuffer = oBufferedReader.ReadToEnd();
+                    oBufferedReader.Close();
                 }
-                aReturn = true;
+                bReturn = true;
             }
             catch (Exception e)
             {
@@ -103,30 +98,30 @@ namespace calvoDor.ProFi.HTTP
             }
             finally
             {
-                if(aWriter!=null)
+                if(oWriter!=null)
                 {
-                    aWriter.Close();
-                    aWriter = null;
+                    oWriter.Close();
+                    oWriter = null;
                 }
 
-                if (aBufferedReader != null)
+                if (oBufferedReader != null)
                 {
-                    aBufferedReader.Close();
-                    aBufferedReader = null;               
+                    oBufferedReader.Close();
+                    oBufferedReader = null;               
                 }
 
-                if (aStream != null)
+                if (oStream != null)
                 {
-                    aStream.Close();
-                    aStream = null;
+                    oStream.Close();
+                    oStream = null;
                 }
 
-                if (aURLResponse != null)
+                if (oURLResponse != null)
                 {
-                    aURLResponse.Close();
-                    aURLResponse = null;
+                    oURLResponse.Close();
+                    oURLResponse = null;
                 }
-                aURLConnection = null;              
+                oURLConnection = null;              
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
@@ -134,7 +129,7 @@ namespace calvoDor.ProFi.HTTP
             if (clsHTTPOnResponseRead != null)
                 clsHTTPOnResponseRead();
 
-            return aReturn;
+            return bReturn;
         }
     }
 }
