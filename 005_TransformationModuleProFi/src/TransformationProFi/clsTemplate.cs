@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Xml.Xsl;
-using calvoDor.ProFi.Transformation.HTMLTransform;
+using HtmlAgilityPack;
 
 namespace calvoDor.ProFi.Transformation
 {
@@ -63,7 +63,7 @@ namespace calvoDor.ProFi.Transformation
 			string [] sCommentIfClosingTags = oSb.ToString().Split(new string[] { "<!--" }, StringSplitOptions.None);
 			foreach (string sTemp in sCommentIfClosingTags)
 			{
-				nIndex = sTemp.ToString().IndexOf("-->");
+				nIndex = sTemp.IndexOf("-->");
 				if (nIndex >= 0)
 					sNextText += sTemp.Substring(nIndex + 3);
 				else
@@ -83,7 +83,7 @@ namespace calvoDor.ProFi.Transformation
 			sXMLSource = "";
 			bool bRetVal = false;
 			clsDump.Dump("ApplyTemplate aInputData", aInputData, oEncoding);
-			calvoDor.ProFi.Transformation.HTMLTransform.HtmlDocument oDoc = new calvoDor.ProFi.Transformation.HTMLTransform.HtmlDocument();
+			HtmlDocument oDoc = new HtmlDocument();
 
 			oDoc.OptionWriteEmptyNodes = true;
 
