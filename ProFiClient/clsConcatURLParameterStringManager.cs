@@ -94,48 +94,48 @@ namespace calvoDor.ProFi
 
         public clsConcatURLParameterString GetConcatURLParameterStringByCode(string sCode)
         {
-            clsConcatURLParameterString ret = null;
-            foreach (clsConcatURLParameterString oList in this.m_arlList)
+            clsConcatURLParameterString oRetVal = null;
+            foreach (clsConcatURLParameterString oGroup in this.m_arlList)
             {
-                if (oList.ConcatCode == sCode)
+                if (oGroup.ConcatCode == sCode)
                 {
-                    ret = oList;
+                    oRetVal = oGroup;
                     break;
                 }
             }
-            return ret;
+            return oRetVal;
         }
 
         public clsConcatURLParameterString GetConcatURLParameterStringByIndex(int iIndex)
         {
-            clsConcatURLParameterString ret = null;
+            clsConcatURLParameterString oRetVal = null;
             if (iIndex < this.GetNumberOfRecords())
             {
-                ret = this.m_arlList[iIndex] as clsConcatURLParameterString;
+                oRetVal = this.m_arlList[iIndex] as clsConcatURLParameterString;
             }
-            return ret;
+            return oRetVal;
         }
 
         public string GetStringByCode(string sCode)
         {
-            string ret = null;
+            string sRetVal = null;
             clsConcatURLParameterString group = this.GetConcatURLParameterStringByCode(sCode);
             if (group != null)
             {
-                ret = group.ConcatString;
+                sRetVal = group.ConcatString;
             }
-            return ret;
+            return sRetVal;
         }
 
         public string GetExpressionTemplateByCode(string sCode)
         {
-            string ret = null;
+            string sRetVal = null;
             clsConcatURLParameterString group = this.GetConcatURLParameterStringByCode(sCode);
             if (group != null)
             {
-                ret = group.ExpressionTemplate;
+                sRetVal = group.ExpressionTemplate;
             }
-            return ret;
+            return sRetVal;
         }
 
         public int GetNumberOfRecords()
@@ -145,22 +145,22 @@ namespace calvoDor.ProFi
 
         public string GetStringByIndex(int iIndex)
         {
-            string ret = null;
+            string sRetVal = null;
             if (iIndex < this.GetNumberOfRecords())
             {
-                ret = (this.m_arlList[iIndex] as clsConcatURLParameterString).ConcatString;
+                sRetVal = (this.m_arlList[iIndex] as clsConcatURLParameterString).ConcatString;
             }
-            return ret;
+            return sRetVal;
         }
 
         public string GetExpressionTemplateByIndex(int iIndex)
         {
-            string ret = null;
+            string sRetVal = null;
             if (iIndex < this.GetNumberOfRecords())
             {
-                ret = (this.m_arlList[iIndex] as clsConcatURLParameterString).ExpressionTemplate;
+                sRetVal = (this.m_arlList[iIndex] as clsConcatURLParameterString).ExpressionTemplate;
             }
-            return ret;
+            return sRetVal;
         }
 
         public void AddURLParameterToCategory(string sParamValue, string sCode, string sSymbol, string sExprTemplate, string sMethod)

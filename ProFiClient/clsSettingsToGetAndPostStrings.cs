@@ -53,21 +53,21 @@ namespace calvoDor.ProFi
             this.m_sPost = "";
             StringBuilder sbPost = new StringBuilder("");
             clsConcatURLParameterStringManager objGroupedParams = new clsConcatURLParameterStringManager();
-            string str = "";
+            string strExpression = "";
             string strMethod = "";
             string strEncoding = "";
-            string strGroupCode = "";
             string strGroupSym = "";
+            string strGroupCode = "";
             foreach (string[] strArrParam in this.m_arlSearchParameters)
             {
                 string sExprContext = strArrParam[0];
-                oStorage.FindRequestParameterInfo(sExprContext, this.m_sSiteID, out str, out strMethod, out strEncoding, out strGroupCode, out strGroupSym);
-                string strExprTemplate = str;
+                oStorage.FindRequestParameterInfo(sExprContext, this.m_sSiteID, out strExpression, out strMethod, out strEncoding, out strGroupSym, out strGroupCode);
+                string strExprTemplate = strExpression;
                 string strConCatID = strArrParam[1];
                 string strParamValue = this.GetSynonym(this.m_sSiteID, strConCatID);
-                if ((strGroupCode != null) && (strGroupCode != ""))
+                if ((strGroupSym != null) && (strGroupSym != ""))
                 {
-                    objGroupedParams.AddURLParameterToCategory((strParamValue == "(null)") ? this.ApplyEncodingForHttpRequest(strConCatID, strEncoding) : strParamValue, strGroupSym, strGroupCode, str, strMethod);
+                    objGroupedParams.AddURLParameterToCategory((strParamValue == "(null)") ? this.ApplyEncodingForHttpRequest(strConCatID, strEncoding) : strParamValue, strGroupCode, strGroupSym, strExpression, strMethod);
                 }
                 else
                 {
@@ -85,15 +85,15 @@ namespace calvoDor.ProFi
             for (int i = 0; i < objGroupedParams.GetNumberOfRecords(); i++)
             {
                 clsConcatURLParameterString group = objGroupedParams.GetConcatURLParameterStringByIndex(i);
-                str = group.ExpressionTemplate;
-                str = str.Replace("{?VALUE?}", group.ConcatString);
+                strExpression = group.ExpressionTemplate;
+                strExpression = strExpression.Replace("{?VALUE?}", group.ConcatString);
                 if (group.Method == "POST")
                 {
-                    sbPost.Append(((sbPost.ToString() == "") ? "" : "&") + str);
+                    sbPost.Append(((sbPost.ToString() == "") ? "" : "&") + strExpression);
                 }
                 else
                 {
-                    sbGet.Append(((sbGet.ToString() == "") ? "" : "&") + str);
+                    sbGet.Append(((sbGet.ToString() == "") ? "" : "&") + strExpression);
                 }
             }
             this.RemoveExcessAmpersands(sbGet);
@@ -131,13 +131,13 @@ namespace calvoDor.ProFi
 
         private string GetSynonym(string sSiteID, string sCatalogID)
         {
-            string str = "(null)";
-            object obj2 = this.m_oDatabase.GetOneResult(string.Format("select CSN_NAME from [Catalog_Synonyms] where SIT_ID = '{0}' and CPR_ID = '{1}'", EscapeSqlLiteral(sSiteID), EscapeSqlLiteral(sCatalogID)));
-            if (obj2 != null)
+            string sSynonym = "(null)";
+            object oSynonym = this.m_oDatabase.GetOneResult(string.Format("select CSN_NAME from [Catalog_Synonyms] where SIT_ID = '{0}' and CPR_ID = '{1}'", EscapeSqlLiteral(sSiteID), EscapeSqlLiteral(sCatalogID)));
+            if (oSynonym != null)
             {
-                str = obj2.ToString();
+                sSynonym = oSynonym.ToString();
             }
-            return str;
+            return sSynonym;
         }
 
         private static string EscapeSqlLiteral(string sValue)

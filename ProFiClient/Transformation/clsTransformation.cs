@@ -57,69 +57,69 @@ namespace calvoDor.ProFi.Transformation
 
         private string CompleteGetString(string sUrlGet, string sGetString, string sActionURL)
         {
-            string str = "";
+            string sResult = "";
             if (sUrlGet != "")
             {
-                str = sUrlGet;
+                sResult = sUrlGet;
             }
             else if (sGetString != "")
             {
-                string str2 = "";
+                string sSeparator = "";
                 if (!sActionURL.EndsWith("//"))
                 {
                     if (!sActionURL.Contains("?"))
                     {
-                        str2 = "?";
+                        sSeparator = "?";
                     }
                     else if (!sActionURL.EndsWith("&"))
                     {
-                        str2 = "&";
+                        sSeparator = "&";
                     }
                 }
                 else
                 {
                     sActionURL = sActionURL.Substring(0, sActionURL.Length - 2);
                 }
-                str = sActionURL + str2 + sGetString;
+                sResult = sActionURL + sSeparator + sGetString;
             }
             else
             {
-                str = sActionURL;
+                sResult = sActionURL;
             }
-            return str;
+            return sResult;
         }
 
         private string CompletePostString(string sUrlPost, string sConstPost)
         {
-            string str = "";
+            string sResult = "";
             if (sConstPost == null)
             {
                 sConstPost = "";
             }
             if (sUrlPost != "")
             {
-                string str2 = "";
+                string sConstPostPrefix = "";
                 if (sConstPost != "")
                 {
-                    str2 = sConstPost + "&";
+                    sConstPostPrefix = sConstPost + "&";
                 }
-                str = str2 + sUrlPost;
+                sResult = sConstPostPrefix + sUrlPost;
             }
             else
             {
-                str = sConstPost;
+                sResult = sConstPost;
             }
-            return str;
+            return sResult;
         }
 
         public bool Execute(clsDOMQuery oQuery, string sURLWithGetParameters, string sActionName, bool bDebugXSLT, out ArrayList arlXMLSources, out ArrayList arlMainXSLTFiles)
         {
-            string id = oQuery.ID;
+            string sQueryID = oQuery.ID;
             arlXMLSources = new ArrayList();
-            clsSettingsToGetAndPostStrings strings = new clsSettingsToGetAndPostStrings(this.m_sSiteID, oQuery.SearchParameters);
+            clsSettingsToGetAndPostStrings oGetPost = new clsSettingsToGetAndPostStrings(this.m_sSiteID, oQuery.SearchParameters);
             try
             {
-                strings.ProcessSettings(this.m_oStorage);
+                oGetPost.ProcessSettings(this.m_oStorage);
             }
             catch (Exception exception)
             {
@@ -131,34 +131,34 @@ namespace calvoDor.ProFi.Transformation
                 arlMainXSLTFiles = new ArrayList();
                 return false;
             }
-            bool ret = false;
+            bool bRetVal = false;
             this.m_sErrorMessage = string.Format("clsTransformation.Execute: Cannot receive template '{0}' for site {1}'", sActionName, this.m_sSiteID);
-            ArrayList list = new ArrayList();
+            ArrayList arlActions = new ArrayList();
             arlMainXSLTFiles = new ArrayList();
             ArrayList actionTemplates = null;
             try
             {
-                actionTemplates = this.m_oStorage.GetActionTemplates(this.m_sSiteID, sActionName, ref list, out arlMainXSLTFiles);
+                actionTemplates = this.m_oStorage.GetActionTemplates(this.m_sSiteID, sActionName, ref arlActions, out arlMainXSLTFiles);
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                this.m_sError = exception2.ToString();
+                this.m_sError = exception.ToString();
                 if (this.OnError != null)
                 {
-                    this.OnError(exception2, "clsTransformation.Execute: m_oStorage.GetActionTemplates");
+                    this.OnError(exception, "clsTransformation.Execute: m_oStorage.GetActionTemplates");
                 }
                 return false;
             }
             XmlDocument doc = new XmlDocument();
             doc.AppendChild(doc.CreateElement("ProFiData"));
-            XmlNode newChild = doc.ChildNodes[0].AppendChild(doc.CreateElement("Results"));
-            int num = 1;
+            XmlNode oResultsNode = doc.ChildNodes[0].AppendChild(doc.CreateElement("Results"));
+            int iResultNumber = 1;
             for (int i = 0; i < actionTemplates.Count; i++)
             {
                 string outputDocument = "";
-                clsDOMAction action = list[i] as clsDOMAction;
-                string sActionURL = this.CompleteGetString(sURLWithGetParameters, strings.StringGet(), action.URL);
-                string strPost = this.CompletePostString(strings.StringPost(), action.ConstPost);
+                clsDOMAction action = arlActions[i] as clsDOMAction;
+                string sActionURL = this.CompleteGetString(sURLWithGetParameters, oGetPost.StringGet(), action.URL);
+                string strPost = this.CompletePostString(oGetPost.StringPost(), action.ConstPost);
                 if (WindowsIdentity.GetCurrent().Name == @"DEVHOST\John Doe")
                 {
                     MessageBox.Show("URL: " + sActionURL + '\r' + "CONST_POST: " + strPost);
@@ -187,10 +187,10 @@ namespace calvoDor.ProFi.Transformation
                                 this.clsTransformationOnParsed();
                             }
                             clsDump.Dump(string.Format("oTemplate.OutputData ({0}:{1})", oQuery.Name, this.m_sSiteID), template.OutputData, oEncoding);
-                            XmlDocument document2 = new XmlDocument();
+                            XmlDocument oOutputDocument = new XmlDocument();
                             MemoryStream inStream = new MemoryStream(template.OutputData);
                             inStream.Position = 0L;
-                            document2.Load(inStream);
+                            oOutputDocument.Load(inStream);
                             inStream.Close();
                             XmlDocument removingDocument = null;
                             if (!string.IsNullOrEmpty(action.Removing))
@@ -198,15 +198,15 @@ namespace calvoDor.ProFi.Transformation
                                 removingDocument = new XmlDocument();
                                 removingDocument.InnerXml = action.Removing;
                             }
-                            foreach (XmlNode node2 in document2.SelectNodes("ProFiData/Results/Result"))
+                            foreach (XmlNode oResult in oOutputDocument.SelectNodes("ProFiData/Results/Result"))
                             {
-                                XmlNode oNode = doc.ImportNode(node2, true);
-                                XmlAttribute node = doc.CreateAttribute("ResultNumber");
-                                node.Value = "0";
-                                oNode.Attributes.Append(node);
+                                XmlNode oNode = doc.ImportNode(oResult, true);
+                                XmlAttribute oResultNumber = doc.CreateAttribute("ResultNumber");
+                                oResultNumber.Value = "0";
+                                oNode.Attributes.Append(oResultNumber);
                                 oNode.Attributes["URL"].Value = this.RemoveSearchIdentifiersFromUrl(removingDocument, oNode.Attributes["URL"].Value);
-                                newChild.AppendChild(oNode);
-                                num++;
+                                oResultsNode.AppendChild(oNode);
+                                iResultNumber++;
                             }
                         }
                     }
@@ -219,24 +219,24 @@ namespace calvoDor.ProFi.Transformation
                         }
                     }
                 }
-                catch (Exception exception3)
+                catch (Exception exception)
                 {
-                    this.m_sError = exception3.ToString();
+                    this.m_sError = exception.ToString();
                     if (this.OnError != null)
                     {
-                        this.OnError(exception3, "clsTransformation.Execute: m_oHTTP.Execute, cyklus přes akce, i = " + i.ToString());
+                        this.OnError(exception, "clsTransformation.Execute: m_oHTTP.Execute, cyklus přes akce, i = " + i.ToString());
                     }
                 }
             }
             try
             {
-                if (this.m_oStorage.SaveData(oQuery, this.m_sSiteID, doc, id, this.DuplicityCheckSettings))
+                if (this.m_oStorage.SaveData(oQuery, this.m_sSiteID, doc, sQueryID, this.DuplicityCheckSettings))
                 {
                     if (this.clsTransformationOnSaved != null)
                     {
                         this.clsTransformationOnSaved();
                     }
-                    ret = true;
+                    bRetVal = true;
                     this.m_sErrorMessage = "";
                 }
                 else
@@ -244,16 +244,16 @@ namespace calvoDor.ProFi.Transformation
                     this.m_sErrorMessage = this.m_sErrorMessage + "\n" + this.m_oStorage.ErrorMessage;
                 }
             }
-            catch (Exception exception4)
+            catch (Exception exception)
             {
-                this.m_sError = exception4.ToString();
+                this.m_sError = exception.ToString();
                 if (this.OnError != null)
                 {
-                    this.OnError(exception4, "clsTransformation.Execute: m_oStorage.SaveData");
+                    this.OnError(exception, "clsTransformation.Execute: m_oStorage.SaveData");
                 }
-                ret = false;
+                bRetVal = false;
             }
-            return ret;
+            return bRetVal;
         }
 
         public bool ExecuteFile(clsDOMQuery oQuery, string sSiteID, Stream oHtmlStream)
@@ -265,12 +265,12 @@ namespace calvoDor.ProFi.Transformation
                 stream = new MemoryStream();
                 while (true)
                 {
-                    int num = oHtmlStream.ReadByte();
-                    if (num == -1)
+                    int iByte = oHtmlStream.ReadByte();
+                    if (iByte == -1)
                     {
                         break;
                     }
-                    stream.WriteByte((byte)num);
+                    stream.WriteByte((byte)iByte);
                 }
                 oHtmlStream.Close();
                 stream.Position = 0L;
@@ -286,59 +286,59 @@ namespace calvoDor.ProFi.Transformation
                 }
                 return false;
             }
-            ArrayList list = new ArrayList();
-            bool flag = false;
-            ArrayList list2 = new ArrayList();
-            ArrayList list3 = new ArrayList();
+            ArrayList arlXMLSources = new ArrayList();
+            bool bRetVal = false;
+            ArrayList arlActions = new ArrayList();
+            ArrayList arlMainXSLTFiles = new ArrayList();
             ArrayList actionTemplates = null;
             try
             {
-                actionTemplates = this.m_oStorage.GetActionTemplates(sSiteID, "GetList", ref list2, out list3);
+                actionTemplates = this.m_oStorage.GetActionTemplates(sSiteID, "GetList", ref arlActions, out arlMainXSLTFiles);
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                this.m_sError = exception2.ToString();
+                this.m_sError = exception.ToString();
                 if (this.OnError != null)
                 {
-                    this.OnError(exception2, "clsTransformation.Execute: m_oStorage.GetActionTemplates");
+                    this.OnError(exception, "clsTransformation.Execute: m_oStorage.GetActionTemplates");
                 }
                 return false;
             }
             XmlDocument doc = new XmlDocument();
             doc.AppendChild(doc.CreateElement("ProFiData"));
-            XmlNode newChild = doc.ChildNodes[0].AppendChild(doc.CreateElement("Results"));
-            int num2 = 1;
+            XmlNode oResultsNode = doc.ChildNodes[0].AppendChild(doc.CreateElement("Results"));
+            int iResultNumber = 1;
             for (int i = 0; i < actionTemplates.Count; i++)
             {
-                clsDOMAction action = list2[i] as clsDOMAction;
+                clsDOMAction action = arlActions[i] as clsDOMAction;
                 Encoding oEncoding = Encoding.GetEncoding(action.Site.Encoding);
                 clsTemplate template = new clsTemplate(actionTemplates[i] as byte[]);
                 string sWhereXMLSaved = null;
-                bool flag2 = false;
+                bool bApplied = false;
                 try
                 {
-                    flag2 = template.ApplyTemplate(bytes, oEncoding, list3[i] as string, false, out sWhereXMLSaved);
+                    bApplied = template.ApplyTemplate(bytes, oEncoding, arlMainXSLTFiles[i] as string, false, out sWhereXMLSaved);
                 }
-                catch (Exception exception3)
+                catch (Exception exception)
                 {
-                    this.m_sError = exception3.ToString();
+                    this.m_sError = exception.ToString();
                     if (this.OnError != null)
                     {
-                        this.OnError(exception3, "clsTransformation.ExecuteFile: oTemplate.ApplyTemplate");
+                        this.OnError(exception, "clsTransformation.ExecuteFile: oTemplate.ApplyTemplate");
                     }
                     continue;
                 }
-                list.Add(sWhereXMLSaved);
-                if (flag2)
+                arlXMLSources.Add(sWhereXMLSaved);
+                if (bApplied)
                 {
                     if (this.clsTransformationOnParsed != null)
                     {
                         this.clsTransformationOnParsed();
                     }
-                    XmlDocument document = new XmlDocument();
+                    XmlDocument oOutputDocument = new XmlDocument();
                     MemoryStream inStream = new MemoryStream(template.OutputData);
                     inStream.Position = 0L;
-                    document.Load(inStream);
+                    oOutputDocument.Load(inStream);
                     inStream.Close();
                     XmlDocument removingDocument = null;
                     if (!string.IsNullOrEmpty(action.Removing))
@@ -346,15 +346,15 @@ namespace calvoDor.ProFi.Transformation
                         removingDocument = new XmlDocument();
                         removingDocument.InnerXml = action.Removing;
                     }
-                    foreach (XmlNode node2 in document.SelectNodes("ProFiData/Results/Result"))
+                    foreach (XmlNode oResult in oOutputDocument.SelectNodes("ProFiData/Results/Result"))
                     {
-                        XmlNode oNode = doc.ImportNode(node2, true);
-                        XmlAttribute node = doc.CreateAttribute("ResultNumber");
-                        node.Value = "0";
-                        oNode.Attributes.Append(node);
+                        XmlNode oNode = doc.ImportNode(oResult, true);
+                        XmlAttribute oResultNumber = doc.CreateAttribute("ResultNumber");
+                        oResultNumber.Value = "0";
+                        oNode.Attributes.Append(oResultNumber);
                         oNode.Attributes["URL"].Value = this.RemoveSearchIdentifiersFromUrl(removingDocument, oNode.Attributes["URL"].Value);
-                        newChild.AppendChild(oNode);
-                        num2++;
+                        oResultsNode.AppendChild(oNode);
+                        iResultNumber++;
                     }
                 }
                 else if (this.OnError != null)
@@ -370,7 +370,7 @@ namespace calvoDor.ProFi.Transformation
                     {
                         this.clsTransformationOnSaved();
                     }
-                    flag = true;
+                    bRetVal = true;
                 }
                 else
                 {
@@ -378,31 +378,31 @@ namespace calvoDor.ProFi.Transformation
                     {
                         this.OnError("!m_oStorage.SaveData", "clsTransformation.ExecuteFile");
                     }
-                    flag = false;
+                    bRetVal = false;
                 }
             }
-            catch (Exception exception4)
+            catch (Exception exception)
             {
-                this.m_sError = exception4.ToString();
+                this.m_sError = exception.ToString();
                 if (this.OnError != null)
                 {
-                    this.OnError(exception4, "clsTransformation.ExecuteFile: m_oStorage.SaveData");
+                    this.OnError(exception, "clsTransformation.ExecuteFile: m_oStorage.SaveData");
                 }
-                flag = false;
+                bRetVal = false;
             }
-            return flag;
+            return bRetVal;
         }
 
         public string FriendlySite(ArrayList arlSearchParameters)
         {
-            clsSettingsToGetAndPostStrings strings = new clsSettingsToGetAndPostStrings(this.m_sSiteID, arlSearchParameters);
+            clsSettingsToGetAndPostStrings oGetPost = new clsSettingsToGetAndPostStrings(this.m_sSiteID, arlSearchParameters);
             string outputDocument = "";
-            strings.ProcessSettings(this.m_oStorage);
-            strings.StringGet();
-            ArrayList list = new clsDOMActionCollection(this.m_oStorage.Database, this.m_sSiteID).GetAllObjects("GetList");
-            clsDOMAction action = list[0] as clsDOMAction;
-            string strPost = this.CompletePostString(strings.StringPost(), action.ConstPost);
-            string sURLWithGetParameters = this.CompleteGetString("", strings.StringGet(), action.URL);
+            oGetPost.ProcessSettings(this.m_oStorage);
+            oGetPost.StringGet();
+            ArrayList arlActions = new clsDOMActionCollection(this.m_oStorage.Database, this.m_sSiteID).GetAllObjects("GetList");
+            clsDOMAction action = arlActions[0] as clsDOMAction;
+            string strPost = this.CompletePostString(oGetPost.StringPost(), action.ConstPost);
+            string sURLWithGetParameters = this.CompleteGetString("", oGetPost.StringGet(), action.URL);
             Encoding oEncoding = Encoding.GetEncoding(action.Site.Encoding);
             this.m_oHTTP.Execute(sURLWithGetParameters, strPost, ref outputDocument, oEncoding, this.m_sSiteUserAgent);
             return outputDocument;
@@ -410,31 +410,31 @@ namespace calvoDor.ProFi.Transformation
 
         public ArrayList GetSiteProperty(ArrayList arlSearchParameters)
         {
-            ArrayList list = new ArrayList();
-            clsSettingsToGetAndPostStrings strings = null;
+            ArrayList arlRetVal = new ArrayList();
+            clsSettingsToGetAndPostStrings oGetPost = null;
             try
             { 
-                strings = new clsSettingsToGetAndPostStrings(this.m_sSiteID, arlSearchParameters);
-                strings.ProcessSettings(this.m_oStorage);
-                strings.StringGet();
-                ArrayList list2 = new clsDOMActionCollection(this.m_oStorage.Database, this.m_sSiteID).GetAllObjects("GetList");
-                clsDOMAction action = list2[0] as clsDOMAction;
-                string strPost = this.CompletePostString(strings.StringPost(), action.ConstPost);
-                string sURLWithGetParameters = this.CompleteGetString("", strings.StringGet(), action.URL);
+                oGetPost = new clsSettingsToGetAndPostStrings(this.m_sSiteID, arlSearchParameters);
+                oGetPost.ProcessSettings(this.m_oStorage);
+                oGetPost.StringGet();
+                ArrayList arlActions = new clsDOMActionCollection(this.m_oStorage.Database, this.m_sSiteID).GetAllObjects("GetList");
+                clsDOMAction action = arlActions[0] as clsDOMAction;
+                string strPost = this.CompletePostString(oGetPost.StringPost(), action.ConstPost);
+                string sURLWithGetParameters = this.CompleteGetString("", oGetPost.StringGet(), action.URL);
                 Encoding encoding = Encoding.GetEncoding(action.Site.Encoding);
-                list.Add(sURLWithGetParameters);
-                list.Add(strPost);
-                list.Add(this.m_sSiteUserAgent);
-                list.Add(encoding);
+                arlRetVal.Add(sURLWithGetParameters);
+                arlRetVal.Add(strPost);
+                arlRetVal.Add(this.m_sSiteUserAgent);
+                arlRetVal.Add(encoding);
             }
             catch
             {
-                list.Add("");
-                list.Add("");
-                list.Add("");
-                list.Add(null);
+                arlRetVal.Add("");
+                arlRetVal.Add("");
+                arlRetVal.Add("");
+                arlRetVal.Add(null);
             }
-            return list;
+            return arlRetVal;
         }
 
         private void InitInternal()
@@ -471,38 +471,38 @@ namespace calvoDor.ProFi.Transformation
             }
             StringBuilder builder = new StringBuilder(sURL);
             int startIndex = -1;
-            int num2 = -1;
-            foreach (XmlNode node in oRemovingDocument.SelectNodes("Removing/Remove"))
+            int endIndex = -1;
+            foreach (XmlNode oRemove in oRemovingDocument.SelectNodes("Removing/Remove"))
             {
                 startIndex = -1;
-                num2 = -1;
-                string str = node.Attributes["Start"].Value;
-                string str2 = "";
-                if (node.Attributes["End"] != null)
+                endIndex = -1;
+                string sStart = oRemove.Attributes["Start"].Value;
+                string sEnd = "";
+                if (oRemove.Attributes["End"] != null)
                 {
-                    str2 = node.Attributes["End"].Value;
+                    sEnd = oRemove.Attributes["End"].Value;
                 }
-                switch (node.Attributes["StartType"].Value.ToLower())
+                switch (oRemove.Attributes["StartType"].Value.ToLower())
                 {
                     case "from":
-                        startIndex = builder.ToString().IndexOf(str);
+                        startIndex = builder.ToString().IndexOf(sStart);
                         break;
 
                     case "afterlast":
                     {
-                        int num3 = -1;
-                        while (num3 + 1 < builder.ToString().Length)
+                        int iFoundIndex = -1;
+                        while (iFoundIndex + 1 < builder.ToString().Length)
                         {
-                            num3 = builder.ToString().IndexOf(str, num3 + 1);
-                            if (num3 <= -1)
+                            iFoundIndex = builder.ToString().IndexOf(sStart, iFoundIndex + 1);
+                            if (iFoundIndex <= -1)
                             {
                                 break;
                             }
-                            startIndex = num3;
+                            startIndex = iFoundIndex;
                         }
                         if (startIndex > -1)
                         {
-                            startIndex += str.Length;
+                            startIndex += sStart.Length;
                         }
                         break;
                     }
@@ -514,36 +514,36 @@ namespace calvoDor.ProFi.Transformation
                 {
                     return builder.ToString();
                 }
-                switch (node.Attributes["EndType"].Value.ToLower())
+                switch (oRemove.Attributes["EndType"].Value.ToLower())
                 {
                     case "end":
-                        num2 = builder.ToString().Length - 1;
+                        endIndex = builder.ToString().Length - 1;
                         break;
 
                     case "before":
-                        num2 = builder.ToString().IndexOf(str2, startIndex + 1) - 1;
-                        if (num2 < 0)
+                        endIndex = builder.ToString().IndexOf(sEnd, startIndex + 1) - 1;
+                        if (endIndex < 0)
                         {
-                            num2 = builder.ToString().Length - 1;
+                            endIndex = builder.ToString().Length - 1;
                         }
                         break;
 
                     case "including":
-                        num2 = builder.ToString().IndexOf(str2, startIndex + 1) - 1;
-                        if (num2 < 0)
+                        endIndex = builder.ToString().IndexOf(sEnd, startIndex + 1) - 1;
+                        if (endIndex < 0)
                         {
-                            num2 = builder.ToString().Length - 1;
+                            endIndex = builder.ToString().Length - 1;
                         }
                         else
                         {
-                            num2 += str2.Length;
+                            endIndex += sEnd.Length;
                         }
                         break;
 
                     default:
                         return builder.ToString();
                 }
-                builder.Remove(startIndex, (num2 - startIndex) + 1);
+                builder.Remove(startIndex, (endIndex - startIndex) + 1);
             }
             return builder.ToString();
         }
@@ -576,9 +576,9 @@ namespace calvoDor.ProFi.Transformation
         {
             get
             {
-                string str = this.m_sErrorMessage;
+                string sReturn = this.m_sErrorMessage;
                 this.m_sErrorMessage = "";
-                return str;
+                return sReturn;
             }
         }
     }
