@@ -1,4 +1,4 @@
--- StorageProFi.mdb: the schema the storage code (006_StorageDOM) implies, and the seed rows of the
+-- StorageProFi.mdb: the schema the storage code (ProFiClient/Storage) implies, and the seed rows of the
 -- sources that ship with the client. install.sh creates the database from this file.
 -- GUIDs are lowercase text without braces, booleans 0/1, dates 'yyyy-MM-dd HH:mm:ss'.
 PRAGMA journal_mode=WAL;
