@@ -460,7 +460,7 @@ namespace calvoDor.ProFi.Business
             clsDOMQuery oQuery = new clsDOMQuery(m_oStorage.Database, sQueryID);
             if (oQuery.QueryType != (int)BusinessQueryType.Source)
                 return "";
-            return oQuery.SettingsAsXML1;
+            return oQuery.SettingsAsXML;
         }
 
         public void SetAllResultsVisible(string sQueryID)

@@ -75,8 +75,8 @@ namespace calvoDor.ProFi.Storage
 			{
 				m_oCon.Open();
 			}
-			OleDbTransaction oTransation;
-			oTransation = m_oCon.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
+			OleDbTransaction oTransaction;
+			oTransaction = m_oCon.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
 
 			m_sErrorMessage = "";
 			int nResult = 0;
@@ -86,14 +86,14 @@ namespace calvoDor.ProFi.Storage
 				OleDbCommand oCmd = new OleDbCommand(sSQL, m_oCon);
 				foreach(object oParameter in aParameters)
 					oCmd.Parameters.AddWithValue("?", oParameter);
-				oCmd.Transaction = oTransation;
+				oCmd.Transaction = oTransaction;
 				nResult = oCmd.ExecuteNonQuery();
 				if(nID != -1)
 				{
 					oCmd.CommandText = "select @@identity";
 					nID = Convert.ToInt32(oCmd.ExecuteScalar());
 				}
-				oTransation.Commit();
+				oTransaction.Commit();
 				
 				while ((m_oCon.State == System.Data.ConnectionState.Connecting) ||
 					(m_oCon.State == System.Data.ConnectionState.Executing) ||
@@ -108,7 +108,7 @@ namespace calvoDor.ProFi.Storage
 			{
 				m_sErrorMessage = String.Format("SQL:{0} OriginalError:{1}", sSQL, oError.Message);
 				Trace.WriteLine(m_sErrorMessage);
-				oTransation.Rollback();
+				oTransaction.Rollback();
 			
 				return nResult;
 			}

@@ -29,7 +29,7 @@ namespace calvoDor.ProFi.Storage
         }
     }
 
-    public class clsQuerySettings1
+    public class clsFormQuerySettings
     {
         private ArrayList m_aFormValues;
         private TreeNode m_oCategNode;
@@ -37,7 +37,7 @@ namespace calvoDor.ProFi.Storage
         public ArrayList FormValues { get { return m_aFormValues; } }
         public TreeNode CategNode { get { return m_oCategNode; } set { m_oCategNode = value; } }
 
-        public clsQuerySettings1()
+        public clsFormQuerySettings()
         {
             InitInternal();
         }
@@ -136,7 +136,7 @@ namespace calvoDor.ProFi.Storage
             }
             catch (Exception oException)
             {
-                Trace.WriteLine(string.Format("clsQuerySettings1.ExportXML: {0}", oException.Message));
+                Trace.WriteLine(string.Format("clsFormQuerySettings.ExportXML: {0}", oException.Message));
             }
 
             sCatID = m_oCategNode.Name;
@@ -162,7 +162,7 @@ namespace calvoDor.ProFi.Storage
             }
             catch (Exception oException)
             {
-                Trace.WriteLine(string.Format("clsQuerySettings1.ImportXML: {0}", oException.Message));
+                Trace.WriteLine(string.Format("clsFormQuerySettings.ImportXML: {0}", oException.Message));
             }
         }
 

@@ -283,11 +283,11 @@ namespace calvoDor.ProFi.Storage
 		public string GetSynonym(clsDatabase oDatabase, string sSiteID, string sCatalogID)
 		{
 			string sResult = "";
-			object res = oDatabase.GetOneResult(String.Format("select CSN_NAME from [Catalog_Synonyms] where SIT_ID = '{0}' and CPR_ID = '{1}'",
+			object oSynonym = oDatabase.GetOneResult(String.Format("select CSN_NAME from [Catalog_Synonyms] where SIT_ID = '{0}' and CPR_ID = '{1}'",
 				(sSiteID ?? "").Replace("'", "''"), (sCatalogID ?? "").Replace("'", "''")));
-			if (res != null)
+			if (oSynonym != null)
 			{
-				sResult = res.ToString();
+				sResult = oSynonym.ToString();
 			}
 			return sResult;
 		}

@@ -30,9 +30,9 @@ namespace calvoDor.ProFi.Storage
 		{
 			get
 			{
-				string sr = m_sErrorMessage;
+				string sReturn = m_sErrorMessage;
 				m_sErrorMessage = "";
-				return sr; 
+				return sReturn; 
 			}
 		}
 

@@ -17,7 +17,7 @@ namespace calvoDor.ProFi.Storage.DOM
         private int m_iNumberOfResults;
         private DateTime m_dCreated = DateTime.Now;
         private DateTime m_dRefreshed = DateTime.Now;
-        private string m_sSettingsAsXML1;
+        private string m_sSettingsAsXML;
         protected string[] m_aCategory;
         private Boolean m_bReady = true;
         protected ArrayList m_arlSites = new ArrayList();
@@ -72,10 +72,10 @@ namespace calvoDor.ProFi.Storage.DOM
             set { m_bIsChanged = true; m_dRefreshed = value; }
         }
 
-        public string SettingsAsXML1
+        public string SettingsAsXML
         {
-            get { return m_sSettingsAsXML1; }
-            set { m_sSettingsAsXML1 = value; }
+            get { return m_sSettingsAsXML; }
+            set { m_sSettingsAsXML = value; }
         }
 
         public string CatID
@@ -150,7 +150,7 @@ namespace calvoDor.ProFi.Storage.DOM
         public override bool Save(string sID)
         {
             m_oColumns[m_sPKPrefix + "_DESCRIPTION"].Value = m_sDescription;
-            m_oColumns[m_sPKPrefix + "_SETTINGS"].Value = m_sSettingsAsXML1;
+            m_oColumns[m_sPKPrefix + "_SETTINGS"].Value = m_sSettingsAsXML;
             m_oColumns[m_sPKPrefix + "_FAV"].Value = m_iQueryType;
             m_oColumns[m_sPKPrefix + "_CREATED"].Value = m_dCreated;
             m_oColumns[m_sPKPrefix + "_REFRESHED"].Value = m_dRefreshed;
@@ -165,7 +165,7 @@ namespace calvoDor.ProFi.Storage.DOM
         public override bool Create(string sID)
         {
             m_oColumns[m_sPKPrefix + "_DESCRIPTION"].Value = m_sDescription;
-            m_oColumns[m_sPKPrefix + "_SETTINGS"].Value = m_sSettingsAsXML1;
+            m_oColumns[m_sPKPrefix + "_SETTINGS"].Value = m_sSettingsAsXML;
             m_oColumns[m_sPKPrefix + "_FAV"].Value = m_iQueryType;
             m_oColumns[m_sPKPrefix + "_CREATED"].Value = m_dCreated;
             m_oColumns[m_sPKPrefix + "_REFRESHED"].Value = m_dRefreshed;
@@ -185,7 +185,7 @@ namespace calvoDor.ProFi.Storage.DOM
             if (b)
             {
                 m_sDescription = m_oColumns[m_sPKPrefix + "_DESCRIPTION"].Value.ToString();
-                m_sSettingsAsXML1 = m_oColumns[m_sPKPrefix + "_SETTINGS"].Value.ToString();
+                m_sSettingsAsXML = m_oColumns[m_sPKPrefix + "_SETTINGS"].Value.ToString();
                 m_dCreated = (DateTime)m_oColumns[m_sPKPrefix + "_CREATED"].Value;
                 m_dRefreshed = (DateTime)m_oColumns[m_sPKPrefix + "_REFRESHED"].Value;
                 m_sCatID = m_oColumns[m_sPKPrefix + "_CAT_ID"].Value.ToString();
@@ -276,16 +276,16 @@ namespace calvoDor.ProFi.Storage.DOM
                 oParamNode.Attributes.Append(oAttr);
             }
 
-            m_sSettingsAsXML1 = xmlDoc.OuterXml;
+            m_sSettingsAsXML = xmlDoc.OuterXml;
         }
 
         public void SetParametersFromXML()
         {
-            if (m_sSettingsAsXML1 != null && m_sSettingsAsXML1 != "")
+            if (m_sSettingsAsXML != null && m_sSettingsAsXML != "")
             {
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
-                xmlDoc.InnerXml = m_sSettingsAsXML1;
+                xmlDoc.InnerXml = m_sSettingsAsXML;
 
                 m_arlSites.Clear();
                 m_arlSearchParameters.Clear();
